@@ -1,0 +1,6 @@
+public class AccountDB
+{
+	public double EXP;
+	public int CandyReward;
+	public int MeatReward;
+}

@@ -1,0 +1,5 @@
+public class AutoAttackTimeDB
+{
+	public float ReduceRatio;
+	public int GemCost;
+}

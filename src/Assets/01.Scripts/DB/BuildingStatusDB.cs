@@ -1,0 +1,6 @@
+public class BuildingStatusDB
+{
+    public float    HPSeed;
+    public double   GoldSeed;
+    public float    LibKillRate;
+}

@@ -1,0 +1,6 @@
+public class CandyShopDB
+{
+    public int      GoodsCount;
+    public int      GoodsBonusCount;
+    public long     GoldBonusCount;
+}

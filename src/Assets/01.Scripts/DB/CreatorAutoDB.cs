@@ -1,0 +1,6 @@
+public class CreatorAutoDB
+{
+    public float    AutoUnionTime;
+    public float    AutoCreateTime;
+    public int      Cost;
+}

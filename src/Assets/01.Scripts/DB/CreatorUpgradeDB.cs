@@ -1,0 +1,6 @@
+public class CreatorUpgradeDB
+{
+    public int      BeastID;
+    public float    Chance;
+    public int      Cost;
+}

@@ -1,0 +1,5 @@
+public class CriChanceDB
+{
+    public float    AddChance;
+    public double   Cost;
+}

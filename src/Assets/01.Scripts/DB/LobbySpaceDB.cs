@@ -1,0 +1,5 @@
+public class LobbySpaceDB
+{
+    public int      MaxCount;   
+    public int      Cost;       
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MapDB
+{
+    public eMapType Type;
+    public GameObject Prefab;
+}

@@ -1,0 +1,5 @@
+public class MeatEggDB
+{
+    public long     MeatAmount;
+    public int      Cost;        
+}

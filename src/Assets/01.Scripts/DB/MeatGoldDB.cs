@@ -1,0 +1,5 @@
+public class MeatGoldDB
+{
+    public int      MeatAmount;         
+    public double   Cost;         
+}

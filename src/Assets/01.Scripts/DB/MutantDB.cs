@@ -1,0 +1,4 @@
+public class MutantDB
+{
+    public int      Cost;
+}

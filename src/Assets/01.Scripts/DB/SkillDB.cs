@@ -1,0 +1,7 @@
+public class SkillDB
+{
+    public eSkillType Type;
+    public float        Chance;
+    public float        Value;
+
+}

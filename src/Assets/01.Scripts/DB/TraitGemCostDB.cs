@@ -1,0 +1,4 @@
+public class TraitGemCostDB
+{
+    public int      GemCost;
+}

@@ -1,0 +1,5 @@
+public class UpgradeChanceDB
+{
+    public float UpgradeChance;
+    public int   Cost;
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using BrameTix;
+
+public class LaneInfo
+{
+    public int LaneNumber { get; private set; }
+    public Vector3 LanePos { get; private set; }
+
+    public LaneInfo(int laneNumber, Vector3 lanePos)
+    {
+        this.LaneNumber = laneNumber;
+        this.LanePos = lanePos;
+    }
+}

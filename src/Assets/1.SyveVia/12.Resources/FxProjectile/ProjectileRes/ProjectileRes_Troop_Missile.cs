@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 지원병 탄환.
+/// </summary>
+public class ProjectileRes_Troop_Missile : ProjectileRes
+{    
+    public ProjectileRes_Troop_Missile()
+    {
+        var fxResources = App.Instance.FXElements;
+        var projectileResources = App.Instance.ProjectilePlayerElements;
+
+        ProjectilePrefab = projectileResources.ProjectilePlayer_Troop_Missile;
+        ActiveFXPrefab = null;
+        EndPerformFXPrefab = null;
+        SoundFileNames = new List<string>() { string.Empty };
+    }
+}

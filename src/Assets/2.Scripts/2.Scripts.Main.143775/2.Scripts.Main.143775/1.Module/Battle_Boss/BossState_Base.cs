@@ -1,0 +1,130 @@
+using UnityEngine;
+
+public class BossStateBattle_AfterAttack : FSMState
+{
+    Boss boss;
+    float elapsedTime;
+
+    RangeXInfo rangeXInfo;
+
+    public BossStateBattle_AfterAttack(Boss _owner)
+    {
+        owner = _owner;
+
+        boss = _owner as Boss;
+    }
+
+    public override void Enter()
+    {
+        elapsedTime = 0;
+
+        // 脅威 범위는 플레이어 기준으로 정해야 하지만
+        // 보스가 가만히 있을 것을 가정하고
+        // 편의상 보스 기준으로 정한다
+        rangeXInfo = RangeCreator.GetRangeX(eRangePivot.Left, owner.transform.position.x, boss.AttackDetectRange);
+    }
+
+    public override void Doing()
+    {
+        elapsedTime += Time.deltaTime;
+
+        if(elapsedTime >= boss.AttackDelay)
+        {
+            Beast[] findedBeasts = GameHost.BattleBeastGenerator.Finder.FindBeastsInRange(rangeXInfo.StartX, rangeXInfo.EndX);
+
+            if (findedBeasts != null)
+            {
+                owner.SetCurrentState(ePawnState.Battle_Attack);
+            }
+            else
+            {
+                owner.SetCurrentState(ePawnState.Battle_Idle);
+            }
+        }
+    }
+
+    public override void Exit()
+    {
+    }
+}
+
+public class BossStateBattle_Attack : FSMState
+{
+    Boss boss;
+
+    public BossStateBattle_Attack(Boss _owner)
+    {
+        owner = _owner;
+
+        boss = _owner as Boss;
+    }
+
+    public override void Enter()
+    {
+        boss.Fire();
+
+        boss.SetCurrentState(ePawnState.Battle_AfterAttack);
+    }
+
+    public override void Doing()
+    {
+    }
+
+    public override void Exit()
+    {
+    }
+}
+
+public class BossStateBattle_Idle : FSMState
+{
+    Boss boss;
+
+    RangeXInfo rangeXInfo;
+
+    float beastDetectTime;
+
+    float elapsedTime;
+
+
+    public BossStateBattle_Idle(Boss _owner)
+    {
+        owner = _owner;
+
+        boss = _owner as Boss;
+
+        beastDetectTime = 0.5f;
+    }
+
+    public override void Enter()
+    {
+        elapsedTime = 0;
+
+        // 脅威 범위는 플레이어 기준으로 정해야 하지만
+        // 보스가 가만히 있을 것을 가정하고
+        // 편의상 보스 기준으로 정한다
+        rangeXInfo = RangeCreator.GetRangeX(eRangePivot.Left, owner.transform.position.x, boss.AttackDetectRange);
+    }
+
+    public override void Doing()
+    {
+        elapsedTime += Time.deltaTime;
+
+        if (elapsedTime >= beastDetectTime)
+        {
+            Beast[] findedBeasts = GameHost.BattleBeastGenerator.Finder.FindBeastsInRange(rangeXInfo.StartX, rangeXInfo.EndX);
+
+            if (findedBeasts != null)
+            {
+                owner.SetCurrentState(ePawnState.Battle_Attack);
+            }
+            else
+            {
+                elapsedTime = 0;
+            }
+        }
+    }
+
+    public override void Exit()
+    {
+    }
+}

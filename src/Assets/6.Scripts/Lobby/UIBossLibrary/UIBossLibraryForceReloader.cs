@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIBossLibraryForceReloader : MonoBehaviour 
+{	
+	void OnEnable () 
+	{
+		GameHost.LobbyRuler.BossLibrary.ReloadInfo();
+	}
+}

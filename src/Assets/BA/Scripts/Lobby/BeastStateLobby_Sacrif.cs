@@ -1,0 +1,22 @@
+public class BeastStateLobby_Sacrif : FSMState
+{
+
+    public BeastStateLobby_Sacrif(Pawn _owner)
+    {
+        owner = _owner;
+    }
+
+    public override void Enter()
+    {
+    }
+
+    public override void Doing()
+    {        
+    }
+
+    public override void Exit()
+    {
+			
+    }
+  
+}  

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BossGeneralFireSpawn : MonoBehaviour
+{
+    public List<Transform> BindLauncherFireSpawns;
+    public List<Transform> BindMainArmamentsFireSpawns;
+}

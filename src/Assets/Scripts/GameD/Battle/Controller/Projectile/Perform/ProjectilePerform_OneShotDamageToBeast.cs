@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+public class ProjectilePerform_OneShotDamageToBeast : ProjectilePerform
+{
+	public override IEnumerator ExecutePerform(ProjectileRes resInfo, ProjectileAttr attr)
+	{
+		Vector3 trgPos = attr.Player.transform.position;
+		RangeXInfo rXinfo = RangeCreator.GetRangeX(eRangePivot.Center, trgPos.x, attr.AffectRange);
+		Beast target = GameHost.BattleBeastGenerator.Finder.FindClosestBeast(rXinfo.StartX, rXinfo.EndX);
+
+		if (target != null) {
+			GameHost.SendDamageToBeast (target, attr.AffectAmount, trgPos);
+			yield return new WaitForSeconds (0.5f);
+
+			GameHost.PlayFX (resInfo.EndPerformFXPrefab, trgPos);
+			attr.OnActFinish ();
+			attr.OnActFinish = () => {return;};
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+//==========================================================
+// <T>비스트가 사용하는 "자기자신을 힐해주는" 스킬 클래스</T>
+//==========================================================
+public class BeastSkillState_HealSelfOnAttack : BeastSkillPattern
+{
+	//--------------
+	// Public method
+	//--------------
+	public BeastSkillState_HealSelfOnAttack()
+	{		
+	}
+	public override void EnterAction()
+	{
+		setSkillFinishCallBacks();
+		setOnShootSkill();
+		setOnFinishSkillAnimation(ePawnState.Battle_Attack);
+		owner.SetAnimatorBySkill();
+	}
+	public override void DoingAction() {}
+	public override void ExitAction() {}
+
+	//-------
+	// Utill
+	//-------
+	protected override void setOnShootSkill()
+	{
+		owner.OnShootSkill = delegate(Vector3 contactPos) {
+			playSkillActiveSFX(eSFX_Priority.Normal);
+			System.Action<Vector3, Transform> playSkillFx = delegate(Vector3 pos, Transform parent){
+				playSkillFXByBuffType(pos, parent);
+			};
+			GameHost.HealToBeast(owner, skillAttr.Constant, playSkillFx);
+			skill.OnSkillFinish();
+		};
+	}
+}

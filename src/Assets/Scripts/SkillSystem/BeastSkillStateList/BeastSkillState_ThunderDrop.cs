@@ -1,0 +1,41 @@
+using UnityEngine;
+
+//==========================================================
+// <T>비스트가 사용하는 "천둥내리기" 스킬 클래스</T>
+//==========================================================
+public class BeastSkillState_ThunderDrop : BeastSkillPattern
+{
+	//--------------
+	// Public method
+	//--------------
+	public BeastSkillState_ThunderDrop()
+	{}
+	public override void EnterAction()
+	{
+		setSkillFinishCallBacks();
+		setOnShootSkill();
+		setOnFinishSkillAnimation(ePawnState.Battle_Attack);
+		owner.SetAnimatorBySkill();
+	}
+	public override void DoingAction() {}
+	public override void ExitAction() {}
+
+	//-------
+	// Utill
+	//-------
+	protected override void setOnShootSkill()
+	{
+		owner.OnShootSkill = delegate(Vector3 contactPos) {
+			playSkillActiveSFX(eSFX_Priority.Normal);
+			Vector3 tartgetWreckPos = (owner.TargetWreck != null) ? owner.TargetWreck.transform.position : contactPos;
+			ProjectileAttr attr = getProjectileAttr(tartgetWreckPos);
+			
+			if (owner.TargetWreck != null)
+			{				
+				contactPos = tartgetWreckPos;
+			}
+			
+			shootProjectile(attr, contactPos);
+		};
+	}
+}

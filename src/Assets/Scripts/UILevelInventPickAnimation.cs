@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UILevelInventPickAnimation : MonoBehaviour
+{
+    public void OnFinishAnimation()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,6 @@
+public class BeastSuper : Beast
+{
+    public BeastSuper()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+public class UIShopGamePartGoldItem : UIShopGamePartItem
+{
+
+}

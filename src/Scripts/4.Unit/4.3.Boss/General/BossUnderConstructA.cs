@@ -1,0 +1,24 @@
+using UnityEngine;
+using App_DB;
+using CommonClass;
+
+public class BossUnderConstructA : Boss
+{
+	public BossUnderConstructA()
+	{
+	}
+
+	// MARK:Override Methods
+
+	public override void InitializeFSMStates()
+	{
+		StateList.Add(ePawnState.Battle_Spawn, new WreckStateBattle_Spawn(this));
+		StateList.Add(ePawnState.Battle_Idle, new WreckStateBattle_Idle(this));
+		StateList.Add(ePawnState.Battle_Destroying, new WreckStateBattle_Destroying(this));
+		StateList.Add(ePawnState.Battle_Death, new WreckStateBattle_Death(this));
+	}
+
+	public override void PrepareBossPower()
+	{
+	}
+}

@@ -1,0 +1,23 @@
+public class BossStateBattle_General_Attack : FSMState
+{
+	Boss boss;
+
+	public BossStateBattle_General_Attack(Boss _owner)
+	{
+		owner = _owner;
+		boss = _owner;
+	}
+	
+	public override void Enter()
+	{
+		boss.Fire();
+	}
+	
+	public override void Doing()
+	{
+	}
+	
+	public override void Exit()
+	{
+	}
+}

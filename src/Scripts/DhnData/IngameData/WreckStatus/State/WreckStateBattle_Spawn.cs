@@ -1,0 +1,22 @@
+using UnityEngine;
+
+
+public class WreckStateBattle_Spawn : FSMState
+{
+	public WreckStateBattle_Spawn( Pawn _owner )
+	{
+		owner = _owner;
+	}
+
+	public override void Enter()
+	{
+	}
+
+	public override void Doing()
+	{
+	}
+
+	public override void Exit()
+	{
+	}
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using System.Collections;
+
+public class ProjectilePerform_OneShotDamageAndWaitFX : ProjectilePerform
+{
+	public override IEnumerator ExecutePerform(ProjectileRes resInfo, ProjectileAttr attr)
+	{
+		RangeXInfo rangeInfo = RangeCreator.GetRangeX(eRangePivot.Center, attr.Player.transform.position.x, attr.AffectRange);
+		sendDamageToWreckInRange(attr, rangeInfo);
+		playExplosionFX(resInfo, attr);
+			
+		playHitSFX(resInfo);
+	
+		while(attr.Player.IsFXPlaying()) yield return null;
+		
+		attr.OnActFinish();
+		attr.OnActFinish = delegate() { };
+	}
+	private void playExplosionFX(ProjectileRes resInfo, ProjectileAttr attr)
+	{
+		Vector3 fxPos = attr.Player.transform.position;
+		GameHost.PlayFX(resInfo.EndPerformFXPrefab, fxPos);
+	}
+	private void sendDamageToWreckInRange(ProjectileAttr attr, RangeXInfo rangeInfo)
+	{
+		BattleWreckGenerator wreckGatherer = GameHost.BattleWreckGenerator;
+		
+		float damageAmount = attr.AffectAmount;
+		
+		Wreck wreckInRange = wreckGatherer.FindWreckInRange(rangeInfo.StartX, rangeInfo.EndX);
+		if ( wreckInRange != null ) 
+		{
+			Vector3 fxPos = attr.Player.transform.position;
+			
+			Beast owner = attr.Owner.GetComponent<Beast>();
+			
+			float criRatio = -1.0f;
+			if ( owner.hasCriticalChance ) {
+				criRatio = attr.CriRatio;
+			}
+			
+			float realDamage = GameHost.SendDamageToWreck(wreckInRange, fxPos, damageAmount, criRatio);
+			
+			GameHost.RequestReward(
+				attr.RewardChance,
+				owner, wreckInRange,
+				realDamage, fxPos
+			);
+		}
+	}	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIScenarioWaitForGetGold : UIScenario
+{
+    public UIScenarioWaitForGetGold()
+    {
+    }
+}
