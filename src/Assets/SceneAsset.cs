@@ -19,7 +19,7 @@ public class SceneAsset<BIND> where BIND : MonoBehaviour
         SceneName = sceneName;
     }
 
-    public IObservable<Unit> GetLoadObservableWithAddLevel(string[] addLevelNames)
+    public IObservable<Unit> GetLoadObservableWithAddLevel(params string[] addLevelNames)
     {
         return Observable.Create<Unit>(observer =>
         {

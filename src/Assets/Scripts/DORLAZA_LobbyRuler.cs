@@ -352,7 +352,7 @@ public class LobbyRuler {
     /// <summary>
     /// 신규 생성한 비스트는 기본값으로 활성될 뿐입니다.
     /// </summary>
-    public BeastSpirit AddNewBeastSpirit(int beastID, Vector2 spawnPos, float staminaRate, ePawnState startState)
+    public BeastSpirit AddNewBeastSpirit(int beastID, Vector2 spawnPos, float staminaRate = 1f, ePawnState startState = ePawnState.Lobby_Spawn)
     {
         float maxStam = GameHost.GameDB.GetBeastMaxStamina(beastID);
         BeastData newData = new BeastData(beastID, ++UserProperty.SerialBeast, false, 0f);

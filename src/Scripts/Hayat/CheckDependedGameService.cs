@@ -1,16 +1,16 @@
-using Broadcaster;
+using MIC = Broadcaster.MIC;
 using System.Collections;
 using UnityEngine;
 
 public class CheckDependedGameService : MonoBehaviour
 {
     private MIC onGameServiceCheckFinishMIC = new MIC();
-    public Broadcaster.Broadcaster OnFinishGameServiceCheckBroadcater
+    public Broadcaster OnFinishGameServiceCheckBroadcater
     {
         get { return onGameServiceCheckFinishMIC.Broadcaster; }
     }
     private MIC onAllProcessedPassMIC = new MIC();
-    public Broadcaster.Broadcaster OnAllProcessedPassBroadcater
+    public Broadcaster OnAllProcessedPassBroadcater
     {
         get { return onAllProcessedPassMIC.Broadcaster; }
     }

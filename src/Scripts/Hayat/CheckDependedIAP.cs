@@ -1,4 +1,4 @@
-using Broadcaster;
+using MIC = Broadcaster.MIC;
 using Allanex.Service;
 using System;
 using System.Collections;
@@ -7,7 +7,7 @@ using UnityEngine;
 public class CheckDependedIAP : MonoBehaviour
 {
     private MIC onIAPCheckFinishMIC = new MIC();
-    public Broadcaster.Broadcaster OnFinishIAPCheckBroadcater
+    public Broadcaster OnFinishIAPCheckBroadcater
     {
         get { return onIAPCheckFinishMIC.Broadcaster; }
     }

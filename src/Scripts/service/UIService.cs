@@ -320,7 +320,7 @@ public class UIService : MonoBehaviour
 		App.Instance.UI.ShowPopupWindow(error);
 	}
 
-	public void ShowOneButtonPopup(string title, string content, string button, Action onClose, bool isShowButtonOnlyForAndroid, int _width = 160, int _height = 100)
+	public void ShowOneButtonPopup(string title, string content, string button, Action onClose, bool isShowButtonOnlyForAndroid, int width = 160, int height = 100)
 	{
 		CallBlocker(false);
 
@@ -367,8 +367,8 @@ public class UIService : MonoBehaviour
 				errorWindow.LBActive = false;
 			}
 		}
-		errorWindow.WidthSize = _width;
-		errorWindow.HeightSize = _height;
+		errorWindow.WidthSize = width;
+		errorWindow.HeightSize = height;
 		errorWindow.BackAction = () => { errorWindow.LBttnAction(); };
 
 		ShowPopupWindow(errorWindow);
@@ -376,7 +376,7 @@ public class UIService : MonoBehaviour
 
 	public void ShowPushConsentResult(bool forceAgree = false)
 	{
-		if (PhoneInfo.Language == eLanguage.Korean)
+		if (PhoneInfo.Language == eLang.KR)
 		{
 			string title = "{0}년 {1}월 {2}일\n [세계괴수전쟁] 푸시 알림 수신 동의";
 			string content = " {0}되었습니다.";

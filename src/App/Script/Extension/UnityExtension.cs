@@ -6,7 +6,7 @@ public static class UnityExtensions
     {
         return CreateSimple<T>(typeof(T).Name);
     }
-    public static T CreateSimple<T>(Transform parent) where T : Component
+    public static T CreateSimple<T>(this Transform parent) where T : Component
     {
         var ret = CreateSimple<T>();
         ret.transform.parent = parent;

@@ -422,7 +422,7 @@ public static class UserProperty
 	private static Dictionary<eLang, Dictionary<string, string[]>> updateGuideString 
 	= new Dictionary<eLang,Dictionary<string, string[]>>
 	{
-		{ eLang.Korean, 
+		{ eLang.KR, 
 			new Dictionary<string, string[]>()
 			{
 				{ "Meat/Egg", new string[]{ "업데이트 관련 안내", "게임 기능의 업데이트로\n가격/보상이 변경되었습니다.\n관련 기록에 따라 <color=#FABCBCFF>고기 / 에그</color>가 지급됩니다.\n감사합니다." } },
@@ -431,7 +431,7 @@ public static class UserProperty
 			}
 		},
 
-		{ eLang.English,
+		{ eLang.EN,
 			new Dictionary<string, string[]>()
 			{
 				{ "Meat/Egg", new string[]{ "Notice", "Some values(prices, rewards)\nhave been updated.\nAdded missing <color=#FABCBCFF>Meat / Egg</color> to users.\nThank you." } },
@@ -440,7 +440,7 @@ public static class UserProperty
 			}
 		},
 
-		{ eLang.Japanese,
+		{ eLang.JP,
 			new Dictionary<string, string[]>()
 			{
 				{ "Meat/Egg", new string[]{ "案内", "ゲーム機能のアップデートで\n価格/補償が変更されました。\n影響を受けた方<color=#FABCBCFF>肉 / エッグ</color>が支給されます。\nありがとうございます。" } },
@@ -449,7 +449,7 @@ public static class UserProperty
 			}
 		},
 
-		{ eLang.TraditionalChinese,
+		{ eLang.ZhHant,
 			new Dictionary<string, string[]>()
 			{
 				{ "Meat/Egg", new string[]{ "信息", "價格，補償已經被遊戲功能的改變所修改。\n<color=#FABCBCFF>肉，蛋</color>是根據記錄支付的。\n謝謝。" } },
@@ -458,7 +458,7 @@ public static class UserProperty
 			}
 		},
 
-		{ eLang.SimplifiedChinese,
+		{ eLang.ZhHans,
 			new Dictionary<string, string[]>()
 			{
 				{ "Meat/Egg", new string[]{ "信息", "由于游戏功能的变化，价格/奖励已得到修复。\n<color=#FABCBCFF>肉/蛋</color>是根据记录支付的。\n谢谢。" } },

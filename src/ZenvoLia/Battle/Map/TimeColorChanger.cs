@@ -45,7 +45,7 @@ public class TimeColorChanger : MonoBehaviour
         }
 	}
 
-    public Color GetCurrentPawnAddColor(int pawnType)
+    public Color GetCurrentPawnAddColor(int pawnType = BattleLayerOptions.Beast)
     {
         return TimeColorDic[CurrDayTime][pawnType]; 
     }

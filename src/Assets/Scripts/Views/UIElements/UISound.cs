@@ -564,10 +564,12 @@ public class SoundSystem : MonoBehaviour
             }
         }
 
-        public IDisposable Change(string bgmFileName, float duration = 0.0f, bool ignoreEqualBgm = true)
+        public IDisposable Change(string bgmFileName, float duration = 0.0f, bool ignoreEqualBgm = true, bool isloop = true)
         {
             var clipPath = Assets.GetMusic(bgmFileName);
-            return this.Change(clipPath, duration);
+            var change = this.Change(clipPath, duration);
+            this.system.Loop = isloop;
+            return change;
         }
 
         public IDisposable Change(AudioClip bgmClip, float duration = 0.0f, bool ignoreEqualBgm = true)
@@ -582,7 +584,7 @@ public class SoundSystem : MonoBehaviour
             return changeChannel.Subscribe();
         }
 
-        public IDisposable Pause(float duration)
+        public IDisposable Pause(float duration = 0.5f)
         {
             if (this.AllowBGM == false)
             {

@@ -669,7 +669,7 @@ public static class GameHost
     }
 
     // 스킬 사용중에도 필드 오브젝트에 재화 떨어질 수 있도록 되어있음.
-    public static void RequestGoldDrop(Vector2 dropPos, long amount, int requestType, int count = 0, bool isBuff = false)
+    public static void RequestGoldDrop(Vector2 dropPos, long amount, int requestType = 1, int count = 0, bool isBuff = false)
     {
         if (amount == 0) return;
 
@@ -937,7 +937,7 @@ public static class GameHost
         App.Instance.UI.ShowHealPopMsg(healAmount, sendPos);
     }
 
-    public static void BurstTroopInRange(RangeXInfo rangeInfo, bool isDestroyGroundType, bool isDestroyFlyType, bool isRequestReward = true)
+    public static void BurstTroopInRange(RangeXInfo rangeInfo, bool isDestroyGroundType = true, bool isDestroyFlyType = false, bool isRequestReward = true)
     {
         List<Troop> troop = BattleTroopGenerator.FindTroopsInRange(rangeInfo.StartX, rangeInfo.EndX);
 
@@ -962,7 +962,7 @@ public static class GameHost
         troopCorProxy.BurstTroopInRangeByDelayTime(rangeInfo);
     }
 
-    public static void BurstProbInRange(RangeXInfo rangeInfo, bool isExecutorByFlyType, bool isRequestReward = true)
+    public static void BurstProbInRange(RangeXInfo rangeInfo, bool isExecutorByFlyType = false, bool isRequestReward = true)
     {
         Prob[] foundProbArr = BattleProbGenerator.FindProbInRange(rangeInfo.StartX, rangeInfo.EndX);
 
@@ -1020,7 +1020,7 @@ public static class GameHost
         {
             if (!UserProperty.BeastSlots.ContainsKey(i)) continue;
 
-            LaneSlot laneslot = Bind.Lobby.LaneSlots[i];
+            UIBeastLaneSlot laneslot = Bind.Lobby.LaneSlots[i];
 
             laneslot.ReloadBeastStamina();
         }

@@ -227,6 +227,11 @@ public class BattleTroopGenerator
         }
     }
 
+    public List<Troop> GetTroopsInRange(RangeXInfo range)
+    {
+        return FindTroopsInRange(range.StartX, range.EndX) ?? new List<Troop>();
+    }
+
     private void destroyWholeTroop()
     {
         for(int i = 0; i < ReserveDestroyTroops.Count; ++ i)

@@ -73,7 +73,7 @@ public class UISplash : MonoBehaviour {
 
         App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_WindowOpen", 0f, false);
 
-        var delay = ((App.Instance.Lang.Current == eLang.kr
+        var delay = ((App.Instance.Lang.Current == eLang.KR
             || App.Instance.Lang.Current == eLang.JP
             || App.Instance.Lang.Current == eLang.ZhHans
             || App.Instance.Lang.Current == eLang.ZhHant) ? 0.05f : 0.02f) * spText.Length;

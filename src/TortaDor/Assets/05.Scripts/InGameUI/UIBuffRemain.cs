@@ -8,7 +8,11 @@ public enum eBuffIconType
     Ads_Defense,
     Ads_Attack,
     Ads_RewardGoldBuff,
-    EquippedStageClear
+    EquippedStageClear,
+    SupportFire_Healer,
+    SupportFire_Attacker,
+    AT_Field,
+    SupplyBoxSpeedUp
 }
 
 public class UIBuffIconsHandler : MonoBehaviour
@@ -21,8 +25,8 @@ public class UIBuffIconsHandler : MonoBehaviour
 
     private void Start()
     {
-        uiBuffIcons = new UIBuffRemain[5];
-        buffIconActiveState = new bool[5];
+        uiBuffIcons = new UIBuffRemain[BuffIconObjs.Length];
+        buffIconActiveState = new bool[BuffIconObjs.Length];
 
         for (int i = 0; i < BuffIconObjs.Length; i++)
         {

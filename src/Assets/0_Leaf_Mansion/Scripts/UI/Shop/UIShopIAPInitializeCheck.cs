@@ -1,3 +1,4 @@
+using Allanex.Service;
 using System.Collections;
 using UniRx;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using System;
-using Broadcaster;
+using MIC = Broadcaster.MIC;
 using UnityEngine;
 
 public class BossClearFXHandler : MonoBehaviour
@@ -14,7 +14,7 @@ public class BossClearFXHandler : MonoBehaviour
 
     private MIC onBossClearFXFinishMic = new MIC();
 
-    public Broadcaster.Broadcaster OnBossClearFXFinishBroadcater
+    public Broadcaster OnBossClearFXFinishBroadcater
     {
         get { return onBossClearFXFinishMic.Broadcaster; }
     }

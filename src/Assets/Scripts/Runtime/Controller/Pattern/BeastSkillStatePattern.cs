@@ -21,7 +21,7 @@ public abstract class BeastSkillPattern
     public abstract void ExitAction();
 
 
-    protected GameObject playSkillFXByBuffType(Vector3 spawnPos, Transform parent)
+    protected GameObject playSkillFXByBuffType(Vector3 spawnPos, Transform parent = null)
     {
         GameObject fxPlayedObj = GameHost.PlayFX(skillAttr.SkillFXPrefab, spawnPos, parent);
 
@@ -73,7 +73,7 @@ public abstract class BeastSkillPattern
         };
     }
 
-    protected virtual ProjectileAttr getProjectileAttr(Vector3 targetPos)
+    protected virtual ProjectileAttr getProjectileAttr(Vector3 targetPos = default(Vector3))
     {
         ProjectileAttr attr = GameHost.GameDB.GetProjectileAttr(skillAttr.ProjectileType, owner);
 
@@ -117,6 +117,7 @@ public abstract class BeastSkillPattern
     }
 }
 
+#if LEGACY_SKILL_STATES
 public class BeastSkillState_NoSkill : BeastSkillPattern
 {
     public override void EnterAction()
@@ -142,6 +143,7 @@ public class BeastSkillState_NoSkill : BeastSkillPattern
         owner.BuffController.ChangeBuffState(eBuffState.Idle);
     }
 }
+#endif
 
 public class BeastSkillState_RushSkill : BeastSkillPattern
 {
@@ -398,6 +400,7 @@ public class BeastSkillState_AttackGoldUpWhole : BeastSkillPattern
     { }
 }
 
+#if LEGACY_SKILL_STATES
 public class BeastSkillState_OffensePowerUp : BeastSkillPattern
 {
     public override void EnterAction()
@@ -493,6 +496,7 @@ public class BeastSkillState_OffensePowerUpWhole : BeastSkillPattern
     public override void ExitAction()
     { }
 }
+#endif
 
 public class BeastSkillState_AttackSpeedUp : BeastSkillPattern
 {
@@ -549,6 +553,7 @@ public class BeastSkillState_AttackSpeedUp : BeastSkillPattern
     }
 }
 
+#if LEGACY_SKILL_STATES
 public class BeastSkillState_HealSelf : BeastSkillPattern
 {
     public override void EnterAction()
@@ -606,6 +611,7 @@ public class BeastSkillState_HealWhole : BeastSkillPattern
     public override void ExitAction()
     { }
 }
+#endif
 
 public class BeastSkillState_HealOnSelfAttack : BeastSkillPattern
 {
@@ -636,6 +642,7 @@ public class BeastSkillState_HealOnSelfAttack : BeastSkillPattern
 }
 
 
+#if LEGACY_SKILL_STATES
 public class BeastSkillState_SonicBoom : BeastSkillPattern
 {
     public override void EnterAction()
@@ -685,6 +692,7 @@ public class BeastSkillState_ThunderDrop : BeastSkillPattern
     public override void ExitAction()
     { }
 }
+#endif
 
 
 public class BeastSkillState_ThrowBolt : BeastSkillPattern
@@ -826,6 +834,7 @@ public class BeastSkillState_EnergyWave : BeastSkillPattern
     { }
 }
 
+#if LEGACY_SKILL_STATES
 public class BeastSkillState_ThrowRock : BeastSkillPattern
 {
     public override void EnterAction()
@@ -881,6 +890,7 @@ public class BeastSkillState_StrongFist : BeastSkillPattern
     public override void ExitAction()
     { }
 }
+#endif
 
 public class BeastSkillState_BoneRain : BeastSkillPattern
 {
@@ -940,6 +950,7 @@ public class BeastSkillState_FireMissile : BeastSkillPattern
     { }
 }
 
+#if LEGACY_SKILL_STATES
 public class BeastSkillState_LaserBeam : BeastSkillPattern
 {
     public override void EnterAction()
@@ -1047,6 +1058,7 @@ public class BeastSkillState_PrickleDrop : BeastSkillPattern
     public override void ExitAction()
     { }
 }
+#endif
 public class BeastSkillState_BatCyclone : BeastSkillPattern
 {
     ProjectilePlayer projectilePlayer;
@@ -1081,6 +1093,7 @@ public class BeastSkillState_BatCyclone : BeastSkillPattern
     public override void ExitAction()
     { }
 }
+#if LEGACY_SKILL_STATES
 public class BeastSkillState_TurtlePrickle : BeastSkillPattern
 {
     public override void EnterAction()
@@ -1098,6 +1111,7 @@ public class BeastSkillState_TurtlePrickle : BeastSkillPattern
     public override void ExitAction()
     { }
 }
+#endif
 public class BeastSkillState_BuckshotMissile : BeastSkillPattern
 {
     public override void EnterAction()
@@ -1166,6 +1180,7 @@ public class BeastSkillState_BeamRain : BeastSkillPattern
     public override void ExitAction()
     { }
 }
+#if LEGACY_SKILL_STATES
 public class BeastSkillState_GatlingGun : BeastSkillPattern
 {
     public override void EnterAction()
@@ -1234,3 +1249,4 @@ public class BeastSkillState_SwordFlapping : BeastSkillPattern
     public override void ExitAction()
     { }
 }
+#endif

@@ -260,7 +260,7 @@ public class SubScene_Lobby : SubScene
     {
         GameScreen screen = GameHost.GameScreen;
         Vector3 lobbyCameraPos = App.Instance.LobbyCamera.transform.position;
-        Vector2 lobbyScreenSize = screen.LobbyScreenSize;
+        float lobbyScreenSize = screen.LobbyScreenSize;
 
         float floorY = Floor.transform.position.y;
         float mainMenuTop = GameHost.Bind.Lobby.MainMenuTop.transform.position.y;

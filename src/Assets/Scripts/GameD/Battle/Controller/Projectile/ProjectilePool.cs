@@ -22,8 +22,8 @@ public class ProjectilePool : PositionObjectPool<ProjectilePlayer>
 	public static ProjectilePool CreatePoolByBeastID(int beastID,
 													 string poolName, 
 													 Transform poolParentTrans, 
-													 short firstCnt, 
-													 short allocCnt)
+													 short firstCnt = 3, 
+													 short allocCnt = 1)
 	{
 		eProjectileType type = GameHost.GameDB.GetProjectileTypeByBeastID(beastID);
 

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using GameDB;
 
-using App;
 using BelnoLin;
 using SyncModel;
 
@@ -179,7 +178,7 @@ public class UIBeastLaneSlot : UIEventTrigger
         }
     }
 
-    public void EjectBeast(bool isAlterEntry)
+    public void EjectBeast(bool isAlterEntry = false)
     {
         if (!isAlterEntry && isLastSlot)
         {

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using GameDB;
 
-using App;
 using BelnoLin;
 
 public class UIBeastLaneSlotHoldCheck : MonoBehaviour {

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using GameDB;
 
-using App;
 using BelnoLin;
 
 public class UIEquipTrashSlot : UIEquipSlot

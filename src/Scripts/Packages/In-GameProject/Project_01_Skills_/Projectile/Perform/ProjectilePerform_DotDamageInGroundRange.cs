@@ -16,7 +16,7 @@ public class ProjectilePerform_DotDamageInGroundRange : ProjectilePerform
 		
 		yield return dotDamageToWreck(resInfo, attr);
 		
-		while(attr.Player.IsFXPlaying()) yield return null;
+		yield return attr.Player.IsFXPlaying();
 		
 		attr.OnActFinish();
 		attr.OnActFinish = delegate() { };

@@ -11,7 +11,7 @@ public class ProjectilePerform_OneShotDamageAndWaitFX : ProjectilePerform
 			
 		playHitSFX(resInfo);
 	
-		while(attr.Player.IsFXPlaying()) yield return null;
+		yield return attr.Player.IsFXPlaying();
 		
 		attr.OnActFinish();
 		attr.OnActFinish = delegate() { };

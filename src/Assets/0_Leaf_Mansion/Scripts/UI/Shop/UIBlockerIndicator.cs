@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIBlockerIndicator : MonoBehaviour
+{
+    public Transform Indicator;
+}

@@ -1,0 +1,10 @@
+public static class ADServiceComponent
+{
+    public enum eRewardVideoResult
+    {
+        UNKNOWN,
+        FAIL_LOAD,
+        SOLD_OUT,
+        PLAY_COMPLETE,
+    }
+}

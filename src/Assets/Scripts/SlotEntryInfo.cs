@@ -1,0 +1,5 @@
+public class SlotEntryInfo
+{
+    public int SlotID;
+    public BeastData EntryBeastData;
+}

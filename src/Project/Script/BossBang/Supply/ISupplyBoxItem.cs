@@ -1,0 +1,5 @@
+public interface ISupplyBoxItem
+{
+    void Initialize(SupplyBoxItemInfo itemInfo);
+    void ExecuteItem();
+}

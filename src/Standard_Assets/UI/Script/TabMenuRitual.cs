@@ -1,0 +1,4 @@
+public static class TabMenuRitual
+{
+    public const int Home = 0;
+}

@@ -1,0 +1,7 @@
+public interface IAppWatch
+{
+    eClockState state { get; }
+    void Start();
+    void Reset();
+    void Expire();
+}

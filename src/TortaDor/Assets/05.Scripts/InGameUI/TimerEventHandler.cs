@@ -1,0 +1,1 @@
+public delegate void TimerEventHandler(float current, float elapsed);

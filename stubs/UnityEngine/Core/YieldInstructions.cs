@@ -1,0 +1,74 @@
+// Stand-in for UnityEngine's yield instructions: YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame,
+// CustomYieldInstruction and WaitForSecondsRealtime; the scheduler (StandIn.Scheduler) reads them.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour m_Owner;
+        internal IEnumerator m_Routine;
+        internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+        internal object m_Wait;
+        internal float m_WaitUntil;
+        internal int m_ReadyFrame;
+        internal bool m_Done;
+
+        internal Coroutine()
+        {
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float m_Seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            m_Seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+
+        public object Current
+        {
+            get { return null; }
+        }
+
+        public bool MoveNext()
+        {
+            return keepWaiting;
+        }
+
+        public void Reset()
+        {
+        }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        private readonly float m_WaitUntil;
+
+        public WaitForSecondsRealtime(float time)
+        {
+            m_WaitUntil = Time.realtimeSinceStartup + time;
+        }
+
+        public override bool keepWaiting
+        {
+            get { return Time.realtimeSinceStartup < m_WaitUntil; }
+        }
+    }
+}

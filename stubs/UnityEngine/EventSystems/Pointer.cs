@@ -1,0 +1,229 @@
+// Stand-in helper (not Unity API) for the host and tests: delivers a finger press to a GameObject as Unity's event system
+// and mouse messages would, through frames of the engine: pointer handler interfaces (EventTrigger, Button included),
+// OnMouseDown/OnMouseDrag/OnMouseUp(AsButton) for collider objects, and Input's mouse state.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine.StandIn
+{
+    public static class Pointer
+    {
+        private const int DragSteps = 5;
+
+        public static void Tap(GameObject target)
+        {
+            Hold(target, 0f);
+        }
+
+        // Presses, keeps the finger down for the given seconds of frames (at least one frame), then releases.
+        public static void Hold(GameObject target, float seconds)
+        {
+            var data = Press(target);
+            int frames = Math.Max(1, (int)Math.Ceiling(seconds / Engine.FrameSeconds - 1e-4));
+            for (int i = 0; i < frames; i++)
+            {
+                if (i > 0)
+                {
+                    MouseMessage(target, "OnMouseDrag");
+                }
+                Engine.RunFrame();
+            }
+            InputState.SetMouse(data.position, false);
+            if (ReachesUI(target))
+            {
+                Execute<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
+                var click = GetEventHandler<IPointerClickHandler>(target);
+                if (click != null && click == data.pointerPress)
+                {
+                    data.clickCount = 1;
+                    Execute<IPointerClickHandler>(click, h => h.OnPointerClick(data));
+                }
+                Execute<IPointerExitHandler>(target, h => h.OnPointerExit(data));
+            }
+            MouseMessage(target, "OnMouseUp");
+            MouseMessage(target, "OnMouseUpAsButton");
+            Engine.RunFrame();
+        }
+
+        // Presses on from, moves over a few frames to the position of to, and releases there.
+        public static void Drag(GameObject from, GameObject to)
+        {
+            var data = Press(from);
+            Engine.RunFrame();
+            Vector2 start = data.position;
+            Vector2 end = ScreenPosition(to);
+            bool fromUI = ReachesUI(from);
+            data.pointerDrag = fromUI ? GetEventHandler<IDragHandler>(from) : null;
+            for (int i = 1; i <= DragSteps; i++)
+            {
+                var position = Vector2.Lerp(start, end, (float)i / DragSteps);
+                data.delta = position - data.position;
+                data.position = position;
+                InputState.SetMouse(position, true);
+                if (i == 1 && data.pointerDrag != null)
+                {
+                    data.dragging = true;
+                    Execute<IBeginDragHandler>(data.pointerDrag, h => h.OnBeginDrag(data));
+                }
+                if (i == DragSteps && to != from)
+                {
+                    if (fromUI)
+                    {
+                        Execute<IPointerExitHandler>(from, h => h.OnPointerExit(data));
+                    }
+                    data.pointerEnter = to;
+                    if (ReachesUI(to))
+                    {
+                        Execute<IPointerEnterHandler>(to, h => h.OnPointerEnter(data));
+                    }
+                }
+                if (data.dragging)
+                {
+                    Execute<IDragHandler>(data.pointerDrag, h => h.OnDrag(data));
+                }
+                MouseMessage(from, "OnMouseDrag");
+                Engine.RunFrame();
+            }
+            InputState.SetMouse(end, false);
+            if (fromUI)
+            {
+                Execute<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
+            }
+            if (data.dragging)
+            {
+                if (ReachesUI(to))
+                {
+                    Execute<IDropHandler>(GetEventHandler<IDropHandler>(to), h => h.OnDrop(data));
+                }
+                Execute<IEndDragHandler>(data.pointerDrag, h => h.OnEndDrag(data));
+                data.dragging = false;
+            }
+            if (ReachesUI(to))
+            {
+                Execute<IPointerExitHandler>(to, h => h.OnPointerExit(data));
+            }
+            MouseMessage(from, "OnMouseUp");
+            if (to == from)
+            {
+                MouseMessage(from, "OnMouseUpAsButton");
+            }
+            Engine.RunFrame();
+        }
+
+        private static PointerEventData Press(GameObject target)
+        {
+            Vector2 screen = ScreenPosition(target);
+            var data = new PointerEventData { position = screen, pressPosition = screen };
+            InputState.SetMouse(screen, true);
+            if (ReachesUI(target))
+            {
+                data.pointerEnter = target;
+                Execute<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
+                var down = GetEventHandler<IPointerDownHandler>(target);
+                Execute<IPointerDownHandler>(down, h => h.OnPointerDown(data));
+                data.pointerPress = down ?? GetEventHandler<IPointerClickHandler>(target);
+            }
+            MouseMessage(target, "OnMouseDown");
+            return data;
+        }
+
+        // UI events reach an object unless the nearest GraphicRaycaster above it is disabled (the game blocks input so).
+        private static bool ReachesUI(GameObject target)
+        {
+            if (target == null || !target.activeInHierarchy)
+            {
+                return false;
+            }
+            var raycaster = target.transform.GetComponentInParent<GraphicRaycaster>();
+            return raycaster == null || raycaster.enabled;
+        }
+
+        private static void MouseMessage(GameObject target, string message)
+        {
+            var collider = target != null ? target.GetComponent<Collider2D>() : null;
+            if (collider != null && collider.enabled && target.activeInHierarchy)
+            {
+                target.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+
+        // The object's screen position through the camera that shows it (its canvas camera, else an enabled camera that
+        // has it in view), or its plain world x/y where there is no camera.
+        private static Vector2 ScreenPosition(GameObject target)
+        {
+            var world = target.transform.position;
+            var canvas = target.transform.GetComponentInParent<Canvas>();
+            if (canvas != null && canvas.worldCamera != null)
+            {
+                return canvas.worldCamera.WorldToScreenPoint(world);
+            }
+            Camera chosen = null;
+            foreach (var camera in Object.FindObjectsOfType<Camera>())
+            {
+                if (!camera.isActiveAndEnabled)
+                {
+                    continue;
+                }
+                Vector3 screen = camera.WorldToScreenPoint(world);
+                bool inView = screen.x >= 0f && screen.x <= Screen.width && screen.y >= 0f && screen.y <= Screen.height;
+                if (chosen == null || inView)
+                {
+                    chosen = camera;
+                }
+                if (inView)
+                {
+                    break;
+                }
+            }
+            return chosen != null ? (Vector2)chosen.WorldToScreenPoint(world) : new Vector2(world.x, world.y);
+        }
+
+        private static GameObject GetEventHandler<T>(GameObject target) where T : class, IEventSystemHandler
+        {
+            for (var t = target != null ? target.transform : null; t != null; t = t.parent)
+            {
+                if (Handlers<T>(t.gameObject).Count > 0)
+                {
+                    return t.gameObject;
+                }
+            }
+            return null;
+        }
+
+        private static List<T> Handlers<T>(GameObject target) where T : class, IEventSystemHandler
+        {
+            var result = new List<T>();
+            foreach (var component in target.GetComponents<Component>())
+            {
+                var handler = component as T;
+                var behaviour = component as Behaviour;
+                if (handler != null && (behaviour == null || behaviour.isActiveAndEnabled))
+                {
+                    result.Add(handler);
+                }
+            }
+            return result;
+        }
+
+        private static void Execute<T>(GameObject target, Action<T> call) where T : class, IEventSystemHandler
+        {
+            if (target == null || !target.activeInHierarchy)
+            {
+                return;
+            }
+            foreach (var handler in Handlers<T>(target))
+            {
+                try
+                {
+                    call(handler);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,55 @@
+// Stand-in for UnityEngine.Random: seeded xorshift128 generator, so a seeded run repeats exactly.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static uint s0, s1, s2, s3;
+
+        static Random()
+        {
+            InitState(0);
+        }
+
+        public static void InitState(int seed)
+        {
+            s0 = (uint)seed;
+            s1 = s0 * 1812433253u + 1u;
+            s2 = s1 * 1812433253u + 1u;
+            s3 = s2 * 1812433253u + 1u;
+        }
+
+        public static float value
+        {
+            get { return (Next() & 0x7FFFFFu) / 8388607f; }
+        }
+
+        public static float Range(float min, float max)
+        {
+            return min + (max - min) * value;
+        }
+
+        // max is exclusive; with min > max the result lies in (max, min].
+        public static int Range(int min, int max)
+        {
+            if (min == max)
+            {
+                return min;
+            }
+            if (min < max)
+            {
+                return min + (int)(Next() % (uint)((long)max - min));
+            }
+            return min - (int)(Next() % (uint)((long)min - max));
+        }
+
+        static uint Next()
+        {
+            uint t = s0 ^ (s0 << 11);
+            s0 = s1;
+            s1 = s2;
+            s2 = s3;
+            s3 = s3 ^ (s3 >> 19) ^ t ^ (t >> 8);
+            return s3;
+        }
+    }
+}
