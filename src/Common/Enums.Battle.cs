@@ -30,12 +30,12 @@ public enum eCameraActType { Move, ZoomInOut, Transfer }
 
 public enum eBehaviorState
 {
-    Move_Default, Move_Fly,
     ToMove_Spawn, ToMove_CloseMove, ToMove_LongMove, ToMove_CloseAttack, ToMove_LongAttack, ToMove_Escape,
     ToMove_WreckDamage, ToMove_WreckDestroy, ToMove_Skill_Attack, ToMove_Skill_Rush_Start, ToMove_Skill_Rush_Doing,
     ToMove_Skill_Lethal_Slash, ToMove_Skill_Conqueror_Whim,
     ToZoom_Move, ToZoom_Attack,
-    ToZoomOut_Boss, ToZoomOut_Skill_Lethal_Slash, ToZoomOut_Skill_Conqueror_Whim
+    ToZoomOut_Boss, ToZoomOut_Skill_Lethal_Slash, ToZoomOut_Skill_Conqueror_Whim,
+    Move_Default = ToMove_CloseMove, Move_Fly = ToMove_LongMove
 }
 
 // Lane numbers for the int indexer of BattleLaneHandler.

@@ -3,7 +3,8 @@
 //   { "name": "...", "active": true, "components": ["TypeName", ...], "children": [ {object}, ... ],
 //     "<ComponentTypeName>": { fields }, "<childName>": {object} }
 //   "components" adds components by class name (any loaded assembly), each filled with placeholders; "children" adds
-//   new children; "<ComponentTypeName>" sets that component's fields; "<childName>" applies to an existing child.
+//   new children; "<ComponentTypeName>" sets that component's fields; "<childName>" applies to an existing child;
+//   "parent": "path:Some/Object" moves the object under another one of the same root.
 // Field values: number, string, bool, enum by name, Vector2/3/Color as {"x":..}/{"r":..}, a [Serializable] class or
 //   struct as {fields}, an array or list as [values] (for Component/GameObject elements each value is an {object} spec
 //   making a new child "<field>[i]"), a UnityEngine.Object as an {object} spec (fills its placeholder), or as a string
@@ -116,7 +117,7 @@ namespace UnityEngine.StandIn
                     }
                     else if (go.GetComponent(t) == null || go.GetComponent(t).GetType() != t)
                     {
-                        Placeholders.Fill(go.AddComponent(t));
+                        Placeholders.Fill(Replace(go, t));
                     }
                 }
             }
@@ -132,6 +133,9 @@ namespace UnityEngine.StandIn
                     case "active":
                         go.SetActive(p.Value.GetBoolean());
                         break;
+                    case "parent":
+                        go.transform.SetParent((Transform)ConvertObject(p.Value, typeof(Transform), null, p.Name, go), false);
+                        break;
                     case "children":
                         foreach (JsonElement child in p.Value.EnumerateArray())
                         {
@@ -145,6 +149,25 @@ namespace UnityEngine.StandIn
                         break;
                 }
             }
+        }
+
+        // A game component of a subclass takes the place (and the field values) of the blank of its base class.
+        private static Component Replace(GameObject go, Type t)
+        {
+            Component blank = go.m_Components.Find(c => c.GetType() != t && c.GetType().IsAssignableFrom(t) && !Placeholders.IsStandIn(c.GetType()));
+            Component added = go.AddComponent(t);
+            if (blank != null)
+            {
+                for (Type b = blank.GetType(); !Placeholders.IsStandIn(b); b = b.BaseType)
+                {
+                    foreach (FieldInfo f in b.GetFields(Members | BindingFlags.DeclaredOnly))
+                    {
+                        f.SetValue(added, f.GetValue(blank));
+                    }
+                }
+                Engine.DestroyNow(blank);
+            }
+            return added;
         }
 
         private static void ApplyMember(GameObject go, JsonProperty p)
@@ -241,7 +264,12 @@ namespace UnityEngine.StandIn
             }
             if (v.ValueKind == JsonValueKind.Object)
             {
-                object target = current ?? Activator.CreateInstance(type, true);
+                object target = current;
+                if (target == null)
+                {
+                    target = Activator.CreateInstance(type, true);
+                    Placeholders.Fill(target, host, new List<Type> { type });
+                }
                 return ApplyFields(target, v, host);
             }
             if (type == typeof(string))

@@ -81,6 +81,11 @@ namespace UnityEngine
         private static Object Create(string path, Type type)
         {
             string name = path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(Object))
+            {
+                // A plain Object reference to a prefab loads the prefab's GameObject, as Unity's main asset.
+                type = File.Exists(Path.Combine(Engine.ResourcesRoot, path + ".json")) ? typeof(GameObject) : typeof(TextAsset);
+            }
             if (type == typeof(TextAsset))
             {
                 foreach (string ext in TextExtensions)
