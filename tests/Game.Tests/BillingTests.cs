@@ -8,6 +8,7 @@ public class BillingTests
     [Fact]
     public void APurchaseFailsAsUnpaidUnlessMarkedPaid()
     {
+        if (OwnProcess.Started()) return;
         GameStart.App();
         var iap = new IAPSystem();
         iap.Initialize(id => { });

@@ -28,10 +28,23 @@ public static class GameStart
         return dataFolder;
     }
 
-    public static void App(string dataFolder = null)
+    public static void App(string dataFolder = null, string resourcesRoot = null)
     {
         NewEngine(dataFolder);
+        Engine.ResourcesRoot = resourcesRoot ?? Engine.ResourcesRoot;
         Engine.LoadFirstScene("App");
         Engine.RunFrame();
+    }
+
+    public static bool Shows(string text)
+    {
+        foreach (var shown in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+        {
+            if (shown.gameObject.activeInHierarchy && shown.text != null && shown.text.Contains(text))
+            {
+                return true;
+            }
+        }
+        return false;
     }
 }
