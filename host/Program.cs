@@ -57,7 +57,14 @@ public static class Program
                 Engine.RunFrames(int.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "tap":
-                Pointer.Tap(Find(words[1]));
+                if (words.Length > 2)
+                {
+                    Pointer.Hold(Find(words[1]), float.Parse(words[2], CultureInfo.InvariantCulture));
+                }
+                else
+                {
+                    Pointer.Tap(Find(words[1]));
+                }
                 break;
             case "drag":
                 Pointer.Drag(Find(words[1]), Find(words[2]));

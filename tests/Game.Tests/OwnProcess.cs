@@ -16,8 +16,15 @@ public static class OwnProcess
         {
             return false;
         }
-        Type type = new StackFrame(1).GetMethod().DeclaringType;
-        var start = new ProcessStartInfo("dotnet", "\"" + typeof(OwnProcess).Assembly.Location + "\" " + type.FullName + " " + test)
+        Run(new StackFrame(1).GetMethod().DeclaringType, test, null);
+        return true;
+    }
+
+    // Runs a method of this assembly (a test, or a static method taking one string) in a new process.
+    public static void Run(Type type, string method, string argument)
+    {
+        string args = "\"" + typeof(OwnProcess).Assembly.Location + "\" " + type.FullName + " " + method;
+        var start = new ProcessStartInfo("dotnet", args + (argument == null ? "" : " \"" + argument + "\""))
         {
             RedirectStandardOutput = true,
             RedirectStandardError = true,
@@ -36,16 +43,22 @@ public static class OwnProcess
                 throw new XunitException(output + error.Result);
             }
         }
-        return true;
     }
 
     public static int Main(string[] args)
     {
         inChild = true;
-        Type type = typeof(OwnProcess).Assembly.GetType(args[0]);
+        MethodInfo method = typeof(OwnProcess).Assembly.GetType(args[0]).GetMethod(args[1]);
         try
         {
-            type.GetMethod(args[1]).Invoke(Activator.CreateInstance(type), null);
+            if (method.IsStatic)
+            {
+                method.Invoke(null, new object[] { args[2] });
+            }
+            else
+            {
+                method.Invoke(Activator.CreateInstance(method.DeclaringType), null);
+            }
             return 0;
         }
         catch (TargetInvocationException e)

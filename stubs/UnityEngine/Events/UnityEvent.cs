@@ -1,6 +1,9 @@
-// Stand-in for UnityEngine.Events (UnityEventBase, UnityEvent, UnityEvent<T0>, UnityAction): plain listener lists.
+// Stand-in for UnityEngine.Events (UnityEventBase, UnityEvent, UnityEvent<T0>, UnityAction): plain listener lists, and
+// the listeners wired in the editor as scene data: m_PersistentCalls [{ "Target": "path:..", "Method": "Class.Method",
+// "Argument": "path:.." }] calls that method of Target's component, with Argument (or its component) when it takes one.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -12,6 +15,35 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> listeners = new List<Delegate>();
+
+        [Serializable]
+        private class PersistentCall
+        {
+            public GameObject Target;
+            public string Method = "";
+            public GameObject Argument;
+        }
+
+        [SerializeField]
+        private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+        protected void InvokePersistent()
+        {
+            foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            {
+                string[] names = call.Method.Split('.');
+                Component target = call.Target.m_Components.Find(c => c.GetType().Name == names[0]);
+                MethodInfo method = target.GetType().GetMethod(names[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                ParameterInfo[] parameters = method.GetParameters();
+                object[] args = null;
+                if (parameters.Length == 1)
+                {
+                    Type type = parameters[0].ParameterType;
+                    args = new object[] { type == typeof(GameObject) ? (object)call.Argument : call.Argument.GetComponent(type) };
+                }
+                method.Invoke(target, args);
+            }
+        }
 
         public void RemoveAllListeners()
         {
@@ -53,6 +85,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
+            InvokePersistent();
             foreach (var call in Snapshot())
             {
                 ((UnityAction)call)();
