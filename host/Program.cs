@@ -70,7 +70,10 @@ public static class Program
                 Pointer.Drag(Find(words[1]), Find(words[2]));
                 break;
             case "key":
-                InputState.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                for (int i = 1; i < words.Length; i++)
+                {
+                    InputState.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[i], true));
+                }
                 Engine.RunFrames(2);
                 break;
             case "pause":

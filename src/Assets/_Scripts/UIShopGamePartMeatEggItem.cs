@@ -11,7 +11,7 @@ public class UIShopGamePartMeatEggItem : UIShopGamePartItem
         var totalDB = GameHost.GameDB.MeatEggDic;
 
 		int buyCount = UserProperty.BuyGoodsCountMeatEgg;
-		buyCount = Mathf.Min(totalDB.Count, buyCount);
+		buyCount = Mathf.Min(totalDB.Count - 1, buyCount);
 
 		price = totalDB[buyCount].Cost;
 
@@ -36,7 +36,7 @@ public class UIShopGamePartMeatEggItem : UIShopGamePartItem
 		var totalDB = GameHost.GameDB.MeatEggDic;
 
 		int buyCount = UserProperty.BuyGoodsCountMeatEgg;
-		buyCount = Mathf.Min(totalDB.Count, buyCount);
+		buyCount = Mathf.Min(totalDB.Count - 1, buyCount);
 
 		Price = totalDB[buyCount].Cost;
 

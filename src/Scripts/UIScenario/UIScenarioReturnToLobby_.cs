@@ -56,7 +56,7 @@ public class UIScenarioReturnToLobby : UIScenarioLearn
 
         yield return new WaitForSecondsRealtime(2f);
         {
-            bool isWindowOpen = true;
+            bool isWindowOpen = !UserProperty.Event_EggMeat_181214;
 
             UserProperty.EventReward181214(()=> { isWindowOpen = false; }, true);
             while (isWindowOpen == true) yield return null;

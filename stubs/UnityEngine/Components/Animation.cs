@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.Animation (legacy) and AnimationState: keeps the clip and per-clip state (time, speed).
+// Stand-in for UnityEngine.Animation (legacy) and AnimationState: keeps the clip and per-clip state (time, speed); a
+// played clip runs with the frames and calls its events on this object's scripts.
 using System.Collections.Generic;
+using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
@@ -14,6 +16,7 @@ namespace UnityEngine
         [SerializeField]
         private AnimationClip m_Animation;
         private readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        private float m_Time = -1f;
 
         public AnimationClip clip
         {
@@ -42,7 +45,30 @@ namespace UnityEngine
                 return false;
             }
             this[m_Animation.name].time = 0f;
+            m_Time = 0f;
             return true;
+        }
+
+        private void Update()
+        {
+            if (m_Time < 0f || m_Animation == null)
+            {
+                return;
+            }
+            float from = m_Time;
+            m_Time = Mathf.Min(m_Time + Time.deltaTime, m_Animation.length);
+            this[m_Animation.name].time = m_Time;
+            foreach (Animator.StateEvent ev in m_Animation.events)
+            {
+                if ((ev.Time > from || from == 0f && ev.Time == 0f) && ev.Time <= m_Time)
+                {
+                    Messages.SendTo(gameObject, ev.Function, null, false);
+                }
+            }
+            if (m_Time >= m_Animation.length)
+            {
+                m_Time = -1f;
+            }
         }
     }
 }

@@ -91,10 +91,17 @@ namespace UnityEngine
     {
         [SerializeField]
         private float m_Length = 1f;
+        [SerializeField]
+        private Animator.StateEvent[] m_Events = new Animator.StateEvent[0];
 
         public float length
         {
             get { return m_Length; }
+        }
+
+        internal Animator.StateEvent[] events
+        {
+            get { return m_Events; }
         }
     }
 

@@ -187,12 +187,20 @@ namespace UnityEngine.StandIn
             return null;
         }
 
+        // A path part "Name#N" picks the N-th (from 0) active child of that name, for children named alike.
         private static Transform FindActive(Transform t, string path)
         {
             string[] parts = path.Split(new[] { '/' }, 2);
+            int hash = parts[0].LastIndexOf('#');
+            int skip;
+            if (hash < 1 || !int.TryParse(parts[0].Substring(hash + 1), out skip))
+            {
+                skip = -1;
+                hash = parts[0].Length;
+            }
             foreach (Transform c in t.m_Children)
             {
-                if (c.gameObject.name == parts[0] && c.gameObject.activeInHierarchy)
+                if (c.gameObject.name == parts[0].Substring(0, hash) && c.gameObject.activeInHierarchy && (skip < 0 || skip-- == 0))
                 {
                     Transform found = parts.Length == 1 ? c : FindActive(c, parts[1]);
                     if (found != null)

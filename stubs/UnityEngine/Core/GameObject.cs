@@ -211,12 +211,9 @@ namespace UnityEngine
             return default(T);
         }
 
+        // As Unity: the object asked is always searched, includeInactive decides which children are.
         private static void Collect<T>(GameObject go, List<T> list, bool children, bool includeInactive)
         {
-            if (!includeInactive && !go.ActiveInTree)
-            {
-                return;
-            }
             foreach (Component c in go.m_Components)
             {
                 if (c is T && !c.m_Destroyed)
@@ -228,7 +225,10 @@ namespace UnityEngine
             {
                 foreach (Transform child in go.m_Transform.m_Children.ToArray())
                 {
-                    Collect(child.m_GameObject, list, true, includeInactive);
+                    if (includeInactive || child.m_GameObject.m_ActiveSelf)
+                    {
+                        Collect(child.m_GameObject, list, true, includeInactive);
+                    }
                 }
             }
         }

@@ -47,7 +47,8 @@ namespace UnityEngine.StandIn
             Engine.RunFrame();
         }
 
-        // Presses on from, moves over a few frames to the position of to, and releases there.
+        // Presses on from, moves over a few frames to the position of to, and releases there (mouse messages first, as Unity
+        // sends them before its event system's update).
         public static void Drag(GameObject from, GameObject to)
         {
             var data = Press(from);
@@ -87,6 +88,7 @@ namespace UnityEngine.StandIn
                 Engine.RunFrame();
             }
             InputState.SetMouse(end, false);
+            MouseMessage(from, "OnMouseUp");
             if (fromUI)
             {
                 Execute<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
@@ -104,7 +106,6 @@ namespace UnityEngine.StandIn
             {
                 Execute<IPointerExitHandler>(to, h => h.OnPointerExit(data));
             }
-            MouseMessage(from, "OnMouseUp");
             if (to == from)
             {
                 MouseMessage(from, "OnMouseUpAsButton");
@@ -150,7 +151,7 @@ namespace UnityEngine.StandIn
         }
 
         // The object's screen position through the camera that shows it (its canvas camera, else an enabled camera that
-        // has it in view), or its plain world x/y where there is no camera.
+        // has it inside its viewport rect), or its plain world x/y where there is no camera.
         private static Vector2 ScreenPosition(GameObject target)
         {
             var world = target.transform.position;
@@ -167,7 +168,9 @@ namespace UnityEngine.StandIn
                     continue;
                 }
                 Vector3 screen = camera.WorldToScreenPoint(world);
-                bool inView = screen.x >= 0f && screen.x <= Screen.width && screen.y >= 0f && screen.y <= Screen.height;
+                Rect view = camera.rect;
+                bool inView = screen.x >= view.x * Screen.width && screen.x <= (view.x + view.width) * Screen.width
+                    && screen.y >= view.y * Screen.height && screen.y <= (view.y + view.height) * Screen.height;
                 if (chosen == null || inView)
                 {
                     chosen = camera;

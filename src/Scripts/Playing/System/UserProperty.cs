@@ -827,7 +827,7 @@ public static class UserProperty
 		Dictionary<int, MeatEggDB> dic = GameHost.GameDB.MeatEggDic;
 
 		int count = BuyGoodsCountMeatEgg;
-		count = Mathf.Min(dic.Count, count);
+		count = Mathf.Min(dic.Count - 1, count);
 		int cost = dic[count].Cost;
 
 		if ( Candy.Value >= cost )

@@ -124,6 +124,7 @@ public class BattleBossGenerator {
                 boss = instantiateBoss.AddComponent<BossEvilKing>();
                 break;
             case 4109302:
+            case 4100302:
                 boss = instantiateBoss.AddComponent<BossParkingTower>();
                 break;
 

@@ -12,16 +12,16 @@ public class UIShopIAPPart : UIShopPart
 	private List<string> orderGrowthPack = new List<string>();
 
 	// 2배 할인을 보기 위한 키워드
-	private const string doublePackKeyword = "com.meltalin.pack.onetime.first";
+	private const string doublePackKeyword = "com.wbw.pack.onetime.first";
 
 	public UIShopIAPPart()
 	{
 		// 성장 패키지는 순서대로 사용해야한다.
-		orderGrowthPack.Add("com.meltalin.onetime.growup.price10000");
-		orderGrowthPack.Add("com.meltalin.onetime.growup.price30000");
-		orderGrowthPack.Add("com.meltalin.onetime.growup.price60000");
-		orderGrowthPack.Add("com.meltalin.onetime.growup.price100000");
-		orderGrowthPack.Add("com.meltalin.onetime.growup.price300000");
+		orderGrowthPack.Add("com.wbw.onetime.growup.price10000");
+		orderGrowthPack.Add("com.wbw.onetime.growup.price30000");
+		orderGrowthPack.Add("com.wbw.onetime.growup.price60000");
+		orderGrowthPack.Add("com.wbw.onetime.growup.price100000");
+		orderGrowthPack.Add("com.wbw.onetime.growup.price300000");
 	}
 
 	public void Initialize(Dictionary<string, string> priceDic)
@@ -338,7 +338,7 @@ public class UIShopIAPPart : UIShopPart
 	private void PackageAddBeast(string requestedGoodsID)
 	{
 		// 문지기 비스트 추가, RF-2745
-		if (requestedGoodsID == "com.meltalin.onetime.growup.price300000")
+		if (requestedGoodsID == "com.wbw.onetime.growup.price300000")
 		{
 			int beastID = 1000350;
 			Vector2 pos = GameHost.GameScreen.LobbyOffsetCenter;

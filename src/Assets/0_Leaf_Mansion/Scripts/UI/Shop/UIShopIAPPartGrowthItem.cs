@@ -19,7 +19,7 @@ public class UIShopIAPPartGrowthItem : UIShopIAPPartItem
 		Emphasis.gameObject.SetActive(false);
 
 		// 문지기 비스트 패키지가 아니면 꺼준다.
-		if (id != "com.meltalin.onetime.growup.price300000")
+		if (id != "com.wbw.onetime.growup.price300000")
 		{
 			Debug.Log("当前显示 ------------------>  ID = " + id);
 

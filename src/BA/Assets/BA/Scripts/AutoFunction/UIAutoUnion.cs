@@ -69,6 +69,7 @@ public class UIAutoUnion : UIAutoFunc
 			yield return null;
 		while (!UserProperty.ActiveAutoUnion)
 			yield return null;
+		StartAuto();
 	}
 
 	public void ExecuteAutoUnion(bool showWarning, bool isOverClock)
