@@ -78,6 +78,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void ClearingStageSixtyUnlocksTheThirdEquipmentSetSlot()
+    {
+        if (OwnProcess.Started()) return;
+        EnterWorld(60, 2500, 5);
+        var setSlots = GameHost.LobbyRuler.EquipMaster.SetSlotDic;
+        Assert.True(setSlots[103].LockMask.activeSelf);
+
+        RunUntil(() => UserProperty.CurrentStage.Value == 61, 120);
+        Assert.Equal(60, UserProperty.MaxClearStage.Value);
+        Assert.False(setSlots[103].LockMask.activeSelf);
+        Assert.True(setSlots[104].LockMask.activeSelf);
+    }
+
+    [Fact]
     public void EveryBeastEscapingFailsTheStageOneBack()
     {
         if (OwnProcess.Started()) return;
