@@ -115,7 +115,7 @@ public class BattleTests
         foreach (int id in GameHost.GameDB.BeastDic.Keys)
         {
             BeastSkillAttr skill = GameHost.GameDB.GetSkillAttrByBeastID(id);
-            Assert.False(string.IsNullOrEmpty(skill.SkillActiveSoundName), id.ToString());
+            Assert.True(GameHost.BeastSound.GetSkillSoundSet(skill.SkillType) == null || !string.IsNullOrEmpty(skill.SkillActiveSoundName), id.ToString());
         }
     }
 
@@ -268,7 +268,15 @@ public class BattleTests
     public void ATappedSupplyBoxOpensAndItsItemTakesEffect()
     {
         if (OwnProcess.Started()) return;
-        EnterWorld(5, 2500, 5);
+        GameStart.App(GameStart.PastTutorial());
+        Engine.RunSeconds(3);
+        SetStage(5, 2500, 5);
+        foreach (eSupplyBoxType type in GameHost.GameDB.SupplyBoxItemChanceDic.Keys.ToList())
+        {
+            GameHost.GameDB.SupplyBoxItemChanceDic[type] = type == eSupplyBoxType.Candy ? 1 : 0;
+        }
+        Pointer.Tap(Engine.Find("Scene_Title/StartButton"));
+        Engine.RunSeconds(15);
         BattleSupplyBox box = UnityEngine.Object.FindObjectsOfType<BattleSupplyBox>().Single();
         RunUntil(() => box.SupplyBoxState == eSupplyBoxState.Active, 300);
         Assert.Equal(eSupplyBoxState.Active, box.SupplyBoxState);

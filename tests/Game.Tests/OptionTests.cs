@@ -212,7 +212,7 @@ public class OptionTests
         Engine.Quit();
     }
 
-    // The rate popup follows only the new-beast windows of 1000090/110/130, which the tables here do not hold.
+    // The rate popup follows only the new-beast windows of 1000090/110/130.
     [Fact]
     public void NoRatePopupFollowsTheNewBeastWindowOfOtherBeasts()
     {
@@ -233,6 +233,82 @@ public class OptionTests
         Engine.RunSeconds(1);
         Assert.False(GameStart.Shows("Enjoying the game?"));
         Assert.False(UserProperty.DidRating);
+    }
+
+    // Two beasts of a grade, known up to it, at a stage that unions it, are dropped on each other: the next grade's window.
+    static void UnionTo(int next)
+    {
+        int id = next - 10;
+        bool isNew;
+        UserProperty.SetBeastDiscovery(id, out isNew);
+        UserProperty.MaxClearStage.Value = Math.Max(UserProperty.MaxClearStage.Value, GameHost.GameDB.BeastDic[id].UnionableStage);
+        UserProperty.Meat.Value = 100000;
+        for (int i = 0; i < 2; i++)
+        {
+            GameHost.LobbyRuler.AddNewBeastSpirit(id, Vector2.zero);
+        }
+        BeastSpirit[] two = GameHost.LobbyRuler.Babies.Where(b => b.ID == id).ToArray();
+        Pointer.Drag(two[0].gameObject, two[1].gameObject);
+        Engine.RunSeconds(3);
+        Assert.Equal(next, UserProperty.BeastKnownMaxID);
+        Assert.True(Lobby.NewBeast.gameObject.activeInHierarchy);
+        Pointer.Tap(Lobby.NewBeast.Okay.gameObject);
+        Engine.RunSeconds(1);
+    }
+
+    // A player past the tutorial with two beasts of 1000080 in the lobby, at a stage that unions them (host runs use it).
+    public static void MakeBeforeBeastNinety(string folder)
+    {
+        GameStart.MakePastTutorial(folder);
+        GameStart.App(folder);
+        Engine.RunSeconds(3);
+        bool isNew;
+        UserProperty.SetBeastDiscovery(1000080, out isNew);
+        UserProperty.MaxClearStage.Value = GameHost.GameDB.BeastDic[1000080].UnionableStage;
+        UserProperty.CurrentStage.Value = UserProperty.MaxClearStage.Value + 1;
+        for (int i = 0; i < 2; i++)
+        {
+            UserProperty.BeastInLobby.Add(new BeastData(1000080, ++UserProperty.SerialBeast, false, GameHost.GameDB.GetBeastMaxStamina(1000080)));
+        }
+        UserProperty.SetEnableSave();
+        UserProperty.SaveData(true);
+        Engine.Quit();
+    }
+
+    [Fact]
+    public void TheRatePopupFollowsTheNewBeastWindowOfBeastNinetyAndKeepsTheAnswer()
+    {
+        if (OwnProcess.Started()) return;
+        EnterLobby(GameStart.PastTutorial());
+        UnionTo(1000090);
+        Assert.True(GameStart.Shows("Enjoying the game?"));
+        TapPopup("MButton");
+        Assert.False(GameStart.Shows("Enjoying the game?"));
+        Assert.True(UserProperty.DidRating);
+        Assert.Equal("True", File.ReadAllLines(PhoneInfo.GetSavePath("Config"))[5]);
+    }
+
+    // "Later" keeps DidRating unset, so the next named beast asks again; once answered, none asks any more.
+    [Fact]
+    public void LaterAsksAgainAtTheNextNamedBeastAndAnAnswerEndsTheAsking()
+    {
+        if (OwnProcess.Started()) return;
+        EnterLobby(GameStart.PastTutorial());
+        UnionTo(1000090);
+        TapPopup("LButton");
+        Assert.False(GameStart.Shows("Enjoying the game?"));
+        Assert.False(UserProperty.DidRating);
+        UnionTo(1000100);
+        Assert.False(GameStart.Shows("Enjoying the game?"));
+        UnionTo(1000110);
+        Assert.True(GameStart.Shows("Enjoying the game?"));
+        int logged = GameStart.Log.Count;
+        TapPopup("RButton");
+        Assert.True(UserProperty.DidRating);
+        Assert.Contains("OpenURL market://details?id=com.example.worldbeastwar", GameStart.Log.Skip(logged));
+        UnionTo(1000120);
+        UnionTo(1000130);
+        Assert.False(GameStart.Shows("Enjoying the game?"));
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 using UnityEngine.StandIn;
 using Xunit;
 
-// The start (App.Awake -> title -> world) as the host runs it, for a new player and for a returning one.
+// The start (App.Awake -> title -> world) as the host runs it, for a new player and for a returning one. A new player's
+// start button waits for the title's intro coroutine (4.5 s of waits run through Observable.FromCoroutine).
 public class StartTests
 {
     [Fact]
@@ -9,7 +10,9 @@ public class StartTests
     {
         if (OwnProcess.Started()) return;
         GameStart.App();
-        Engine.RunSeconds(6);
+        Engine.RunSeconds(3);
+        Assert.Null(Engine.Find("Scene_Title/StartButton"));
+        Engine.RunSeconds(3);
         Assert.NotNull(Engine.Find("Scene_Title/StartButton"));
 
         Pointer.Tap(Engine.Find("Scene_Title/StartButton"));

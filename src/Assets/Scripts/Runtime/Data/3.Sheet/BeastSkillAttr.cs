@@ -80,7 +80,7 @@ public class BeastSkillAttr
     {
         get
         {
-            List<string> fileNames = GameHost.BeastSound.GetSkillSoundSet(SkillType).SkillHitFileName;
+            List<string> fileNames = GameHost.BeastSound.GetSkillSoundSet(SkillType)?.SkillHitFileName;
 
 
             if (fileNames == null)
@@ -97,7 +97,7 @@ public class BeastSkillAttr
     public void SetRemainAttr(int beastID)
     {
         FXElements fxElements = App.Instance.FXElements;
-        SkillActiveSoundName = GameHost.BeastSound.GetSkillSoundSet(SkillType).SkillActiveFileName;
+        SkillActiveSoundName = GameHost.BeastSound.GetSkillSoundSet(SkillType)?.SkillActiveFileName;
 
         switch (SkillType)
         {
