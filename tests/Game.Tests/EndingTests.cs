@@ -12,12 +12,22 @@ public class EndingTests
     // A player past the tutorial at the last boss stage with five slot beasts at the top level, saved by the game's own code.
     public static void MakeAtLastBoss(string dataFolder)
     {
+        MakeAtLastBossWith(dataFolder, new[] { 1000020, 1000010, 1000030, 1000040, 1000041 });
+    }
+
+    // The same player with five beasts of the top grade (1000350) at the top level.
+    public static void MakeAtLastBossTopGrade(string dataFolder)
+    {
+        MakeAtLastBossWith(dataFolder, new[] { 1000350, 1000350, 1000350, 1000350, 1000350 });
+    }
+
+    static void MakeAtLastBossWith(string dataFolder, int[] ids)
+    {
         GameStart.MakePastTutorial(dataFolder);
         GameStart.App(dataFolder);
         Engine.RunSeconds(3);
         UserProperty.CurrentStage.Value = 2000;
         UserProperty.MaxClearStage.Value = 1999;
-        int[] ids = { 1000020, 1000010, 1000030, 1000040, 1000041 };
         for (int i = 0; i < ids.Length; i++)
         {
             bool isNew;
@@ -119,6 +129,18 @@ public class EndingTests
         Assert.True(Time.timeScale >= 1f);
         Engine.Quit();
         OwnProcess.Run(typeof(EndingTests), nameof(LoadsEndingSeen), folder);
+    }
+
+    [Fact]
+    public void FiveTopGradeBeastsKillTheLastBossByPlayAndTheEndingStarts()
+    {
+        if (OwnProcess.Started()) return;
+        EnterWorld(nameof(MakeAtLastBossTopGrade));
+        Boss boss = UnityEngine.Object.FindObjectsOfType<Boss>().Single();
+        Assert.IsType<BossLast>(boss);
+        RunUntil(() => App.Instance.Ending != null, 300);
+        Assert.NotNull(App.Instance.Ending);
+        Assert.True(boss.Stat.HP <= 0);
     }
 
     [Fact]
