@@ -8,7 +8,6 @@ namespace UnityEngine
         internal Action m_Work;
         internal int m_StartFrame;
         private bool m_IsDone;
-        private Action<AsyncOperation> m_Completed;
 
         public bool isDone
         {
@@ -18,22 +17,6 @@ namespace UnityEngine
         public float progress
         {
             get { return m_IsDone ? 1f : 0f; }
-        }
-
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (m_IsDone)
-                {
-                    value(this);
-                }
-                else
-                {
-                    m_Completed += value;
-                }
-            }
-            remove { m_Completed -= value; }
         }
 
         internal void Complete()
@@ -48,10 +31,6 @@ namespace UnityEngine
             finally
             {
                 m_IsDone = true;
-            }
-            if (m_Completed != null)
-            {
-                m_Completed(this);
             }
         }
     }

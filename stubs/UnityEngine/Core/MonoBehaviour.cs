@@ -26,14 +26,6 @@ namespace UnityEngine
             Scheduler.Stop(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                Scheduler.Stop(routine);
-            }
-        }
-
         public void StopAllCoroutines()
         {
             Scheduler.StopAll(this);

@@ -21,10 +21,5 @@ namespace UnityEngine
         {
             get { return new UTF8Encoding(false).GetString(m_Bytes).TrimStart('\uFEFF'); }
         }
-
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
     }
 }

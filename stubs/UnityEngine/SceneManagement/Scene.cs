@@ -19,19 +19,9 @@ namespace UnityEngine.SceneManagement
             m_Handle = handle;
         }
 
-        public string name
-        {
-            get { return SceneManager.NameOf(m_Handle); }
-        }
-
         public bool isLoaded
         {
             get { return SceneManager.NameOf(m_Handle) != null; }
-        }
-
-        public bool IsValid()
-        {
-            return isLoaded;
         }
 
         public GameObject[] GetRootGameObjects()
