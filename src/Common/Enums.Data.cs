@@ -8,7 +8,7 @@ public enum eTable
 
 public enum eLobbyStatus
 {
-    Base, Space, CreatorTime, CreatorMaxCount, AutoCreate, AutoUnion, UnionUpgradeChance,
+    Space, CreatorTime, CreatorMaxCount, AutoCreate, AutoUnion, UnionUpgradeChance,
     CreatorUpgrade, OverClock, DiscountComposite, MutantChance, Recovery, ReduceBeastLevelUpCost
 }
 

@@ -187,6 +187,21 @@ public class BattleTests
         Assert.Equal(eStageType.SubBossStage, UserProperty.CurStageType);
     }
 
+    // Stage 299 clears into the sub-boss of stage 300 (4102302), which falls in turn.
+    [Fact]
+    public void ASubBossStageSpawnsItsBossAndTheStagesGoOn()
+    {
+        if (OwnProcess.Started()) return;
+        EnterWorld(299, 2500, 5);
+        RunUntil(() => UserProperty.CurrentStage.Value == 300, 120);
+        Boss boss = UnityEngine.Object.FindObjectsOfType<Boss>().Single();
+        Assert.IsType<BossParkingTower>(boss);
+        Assert.Equal(4102302, boss.Stat.ID);
+
+        RunUntil(() => UserProperty.CurrentStage.Value == 301, 240);
+        Assert.Equal(301, UserProperty.CurrentStage.Value);
+    }
+
     [Fact]
     public void SupportFireFiresOnceThenCoolsDownAndItsDropFireBurnsOnlyInRange()
     {
@@ -230,6 +245,30 @@ public class BattleTests
         Engine.RunFrame();
         Assert.Equal(50, UserProperty.Candy.Value);
         Assert.Equal(used + 1, UserProperty.UseSupportFireCount.Value);
+    }
+
+    // Each buff icon goes when its buff ends: the healer's and the AT field's by time (invincibility with it), the supply box's by stages.
+    // The healer and invincibility clicks are what taps on their buttons raise.
+    [Fact]
+    public void BuffIconsGoWhenTheirBuffsEndAndInvincibilityEndsWithItsIcon()
+    {
+        if (OwnProcess.Started()) return;
+        EnterWorld(5, 2500, 5);
+        UserProperty.Candy.Value = 200;
+        GameObject[] icons = GameHost.Bind.Battle.BuffIconHandler.BuffIconObjs;
+        GameHost.Bind.Battle.UISupportFires.Buttons[1].onClick.Invoke();
+        GameHost.Bind.Battle.UISupportFires.Buttons[3].onClick.Invoke();
+        GameHost.SpeedUpBeastBySupplyBox();
+        Assert.True(InGameAffect.Instance.IsInvincibility());
+        Assert.True(icons[(int)eBuffIconType.AT_Field].activeSelf && icons[(int)eBuffIconType.SupplyBoxSpeedUp].activeSelf);
+
+        Engine.RunSeconds(10);
+        Assert.False(icons[(int)eBuffIconType.AT_Field].activeSelf);
+        Assert.False(InGameAffect.Instance.IsInvincibility());
+        Assert.True(icons[(int)eBuffIconType.SupportFire_Healer].activeSelf);
+        RunUntil(() => !icons[(int)eBuffIconType.SupplyBoxSpeedUp].activeSelf, 300);
+        Assert.Equal(10, UserProperty.CurrentStage.Value);
+        Assert.False(icons[(int)eBuffIconType.SupportFire_Healer].activeSelf);
     }
 
     [Fact]

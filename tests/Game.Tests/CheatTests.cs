@@ -55,6 +55,23 @@ public class CheatTests
         Assert.DoesNotContain(GameStart.Log, line => line.StartsWith("Exception"));
     }
 
+    // The invention keys level the picked invention up to 100 (Ctrl+V also fires V: +11), Shift+V all to 90.
+    [Fact]
+    public void InventionKeysReachTheTableEnd()
+    {
+        if (OwnProcess.Started()) return;
+        EnterWorld();
+        UserInventData invention = UserProperty.InventLevel[eInvent.AddAtk];
+
+        Press(KeyCode.LeftControl, KeyCode.V);
+        Assert.Equal(11, invention.Level);
+        Press(KeyCode.LeftShift, KeyCode.V);
+        Press(KeyCode.LeftControl, KeyCode.V);
+        Assert.Equal(100, invention.Level);
+        Engine.RunSeconds(2);
+        Assert.DoesNotContain(GameStart.Log, line => line.StartsWith("Exception"));
+    }
+
     // A forced fail steps one stage back, never below the first; a forced clear one on.
     [Fact]
     public void StageCheatsStayInsideTheStages()

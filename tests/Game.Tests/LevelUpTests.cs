@@ -179,6 +179,7 @@ public class LevelUpTests
         Assert.Equal(GameHost.GameDB.CriChanceGemDic[10].AddChance, GameHost.GameDB.BattleStatusDic[eBattleStatus.CriChance]);
     }
 
+    // The ranch-space quest counts the new room at once and pays.
     [Fact]
     public void RanchSpaceTakesCandyAndMakesRoom()
     {
@@ -191,6 +192,10 @@ public class LevelUpTests
         Assert.Equal(1, UserProperty.LobbyFuncLevel[eLobbyStatus.Space].Value);
         Assert.Equal(12f, GameHost.GameDB.LobbyStatusDic[eLobbyStatus.Space]);
         Assert.Equal("12", GameHost.Bind.Lobby.BeastMaxCount.text);
+        var quest = GameHost.LobbyRuler.QuestMaster.ItemDic[eQuest.BeastSpace];
+        Assert.Equal("12 / 12", quest.ProceedText.text);
+        Pointer.Tap(quest.GetButton.gameObject);
+        Assert.Equal(3090, UserProperty.Candy.Value);
     }
 
     // Each lobby upgrade changes its own status and the part of the lobby that uses it; the overclock stays hidden.
@@ -231,11 +236,12 @@ public class LevelUpTests
         Assert.False(item.DeactiveMask.activeSelf);
 
         Pointer.Tap(item.LevelUp.gameObject);
+        Assert.True(item.DeactiveMask.activeSelf);
+        Pointer.Tap(item.LevelUp.gameObject);
 
         Assert.Equal(3000, UserProperty.Candy.Value);
         Assert.Equal(1, UserProperty.LobbyFuncLevel[eLobbyStatus.CreatorUpgrade].Value);
         Assert.True(UserProperty.ActiveCreatorUpgrade);
-        Assert.True(item.DeactiveMask.activeSelf);
     }
 
     [Fact]

@@ -70,14 +70,14 @@ public class OptionTests
 
         EnterLobby(folder);
         Assert.Equal(eLang.JP, PhoneInfo.Language);
-        Assert.Equal(3, UserProperty.BGM);
+        Assert.Equal(5, UserProperty.BGM);
         Assert.Equal(0, UserProperty.Frame);
         Assert.Equal(30, Application.targetFrameRate);
         Assert.True(UserProperty.PreventSleep);
         Assert.False(UserProperty.PushNotice);
         OpenOption();
         Assert.Equal("日本語", Lobby.OptionWindow.LangText.text);
-        Assert.Equal(3f, Lobby.OptionWindow.BGM.value);
+        Assert.Equal(5f, Lobby.OptionWindow.BGM.value);
         Assert.True(GameStart.Shows("[JP] 30 FPS"));
     }
 
@@ -87,7 +87,7 @@ public class OptionTests
         OpenOption();
         UIOptionWindow window = Lobby.OptionWindow;
         Assert.Equal(10f, window.BGM.value);
-        window.BGM.value = 3; // what a drag along the slider sets
+        Pointer.Tap(window.BGM.gameObject); // pressed at its middle
         Pointer.Tap(window.ChangeLangRight.gameObject);
         Pointer.Tap(window.FrameLeft.gameObject);
         Pointer.Tap(window.PreventSleepRight.gameObject);
@@ -97,7 +97,7 @@ public class OptionTests
         Pointer.Tap(window.Close.gameObject);
         Assert.False(window.gameObject.activeSelf);
         Assert.Equal("JP", File.ReadAllText(PhoneInfo.GetSavePath("Language")));
-        Assert.Equal(new[] { "3", "10", "0", "True", "False" }, File.ReadAllLines(PhoneInfo.GetSavePath("Config")).Take(5));
+        Assert.Equal(new[] { "5", "10", "0", "True", "False" }, File.ReadAllLines(PhoneInfo.GetSavePath("Config")).Take(5));
         Engine.Quit();
     }
 

@@ -44,7 +44,7 @@ public class UILevelCreateItemCreatorUpgrade : UILevelCreateItem
             }
         }
 
-        SetButtonStateCandy(cost);
+        SetButtonStateCandy(LevelUp.enabled ? cost : int.MaxValue);
     }
 
     public override void InitializeButton()

@@ -187,7 +187,7 @@ namespace UnityEngine.StandIn
             return null;
         }
 
-        // A path part "Name#N" picks the N-th (from 0) active child of that name, for children named alike.
+        // A path part "Name#N" picks the N-th (from 0) active child of that name (and no other), for children named alike.
         private static Transform FindActive(Transform t, string path)
         {
             string[] parts = path.Split(new[] { '/' }, 2);
@@ -203,7 +203,7 @@ namespace UnityEngine.StandIn
                 if (c.gameObject.name == parts[0].Substring(0, hash) && c.gameObject.activeInHierarchy && (skip < 0 || skip-- == 0))
                 {
                     Transform found = parts.Length == 1 ? c : FindActive(c, parts[1]);
-                    if (found != null)
+                    if (found != null || hash < parts[0].Length)
                     {
                         return found;
                     }

@@ -150,15 +150,22 @@ namespace UnityEngine.StandIn
             }
         }
 
-        // The object's screen position through the camera that shows it (its canvas camera, else an enabled camera that
-        // has it inside its viewport rect), or its plain world x/y where there is no camera.
+        // The object's screen position through the camera that shows it, or its plain world x/y where there is no camera.
         private static Vector2 ScreenPosition(GameObject target)
+        {
+            var world = target.transform.position;
+            Camera chosen = EventCamera(target);
+            return chosen != null ? (Vector2)chosen.WorldToScreenPoint(world) : new Vector2(world.x, world.y);
+        }
+
+        // The camera that shows the object: its canvas camera, else an enabled camera that has it inside its viewport rect.
+        internal static Camera EventCamera(GameObject target)
         {
             var world = target.transform.position;
             var canvas = target.transform.GetComponentInParent<Canvas>();
             if (canvas != null && canvas.worldCamera != null)
             {
-                return canvas.worldCamera.WorldToScreenPoint(world);
+                return canvas.worldCamera;
             }
             Camera chosen = null;
             foreach (var camera in Object.FindObjectsOfType<Camera>())
@@ -180,7 +187,7 @@ namespace UnityEngine.StandIn
                     break;
                 }
             }
-            return chosen != null ? (Vector2)chosen.WorldToScreenPoint(world) : new Vector2(world.x, world.y);
+            return chosen;
         }
 
         private static GameObject GetEventHandler<T>(GameObject target) where T : class, IEventSystemHandler

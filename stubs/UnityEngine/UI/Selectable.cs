@@ -3,6 +3,7 @@
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
 
 namespace UnityEngine.UI
 {
@@ -126,11 +127,12 @@ namespace UnityEngine.UI
 
         public override string ToString()
         {
-            return IsInteractable() ? "Button interactable" : "Button not interactable";
+            return IsActive() && IsInteractable() ? "Button interactable" : "Button not interactable";
         }
     }
 
-    public class Slider : Selectable
+    // A press or a drag sets the value from the pointer's place along the slider's own rect (left to right).
+    public class Slider : Selectable, IDragHandler
     {
         [Serializable]
         public class SliderEvent : UnityEvent<float>
@@ -179,6 +181,28 @@ namespace UnityEngine.UI
                 m_Value = next;
                 m_OnValueChanged.Invoke(next);
             }
+        }
+
+        public override void OnPointerDown(PointerEventData eventData)
+        {
+            UpdateDrag(eventData);
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            UpdateDrag(eventData);
+        }
+
+        private void UpdateDrag(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            Camera camera = Pointer.EventCamera(gameObject);
+            Vector3 world = camera != null ? camera.ScreenToWorldPoint(eventData.position) : (Vector3)eventData.position;
+            Rect rect = ((RectTransform)transform).rect;
+            value = Mathf.Lerp(m_MinValue, m_MaxValue, (transform.ToLocal(world).x - rect.x) / rect.width);
         }
 
         public override string ToString()

@@ -112,7 +112,7 @@ public class UIQuestItem : UIRewardItem
                 break;
             case eQuest.BeastSpace:
                 canceler = UILevelCreate.OnLevelUpCreateBroadcaster.Subscribe(type => {
-                    if (type == eLobbyStatus.Base) ReloadInfo();
+                    if (type == eLobbyStatus.Space) ReloadInfo();
                 });
                 break;
         }

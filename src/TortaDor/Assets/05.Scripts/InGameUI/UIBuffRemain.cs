@@ -4,15 +4,15 @@ using UnityEngine.UI;
 
 public enum eBuffIconType
 {
+    Ads_RewardGoldBuff,
+    SupportFire_Healer,
+    SupportFire_Attacker,
+    SupplyBoxSpeedUp,
+    AT_Field,
     Ads_Damage,
     Ads_Defense,
     Ads_Attack,
-    Ads_RewardGoldBuff,
-    EquippedStageClear,
-    SupportFire_Healer,
-    SupportFire_Attacker,
-    AT_Field,
-    SupplyBoxSpeedUp
+    EquippedStageClear
 }
 
 public class UIBuffIconsHandler : MonoBehaviour
@@ -25,8 +25,8 @@ public class UIBuffIconsHandler : MonoBehaviour
 
     private void Start()
     {
-        uiBuffIcons = new UIBuffRemain[BuffIconObjs.Length];
-        buffIconActiveState = new bool[BuffIconObjs.Length];
+        uiBuffIcons = new UIBuffRemain[5];
+        buffIconActiveState = new bool[5];
 
         for (int i = 0; i < BuffIconObjs.Length; i++)
         {
