@@ -4,7 +4,8 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-// Lobby jobs (creator, union, lock, trash, mutant machine, lane slots, account level) as a player past the tutorial does them.
+// Lobby jobs (creator, union, lock, trash, mutant machine, lane slots, beast info, saved cells, boss library, account level) as a
+// player past the tutorial does them.
 public class LobbyTests
 {
     static void EnterLobby(Action beforeStart = null)
@@ -223,7 +224,7 @@ public class LobbyTests
         });
         Assert.True(Lobby.MutantMachine.IsUsable);
         long candy = UserProperty.Candy.Value;
-        Pointer.Drag(InLobby(1000010)[0].gameObject, Lobby.MutantMachine.gameObject);
+        Pointer.Drag(InLobby(1000010)[0].gameObject, Lobby.MutantMachine.MachineRect.gameObject);
         Engine.RunSeconds(1);
         Pointer.Tap(Lobby.MutantMachine.Window.ExecuteButton.gameObject);
         Engine.RunSeconds(10);
@@ -231,7 +232,7 @@ public class LobbyTests
         Assert.Equal(1000011, InLobby(1000010).Single().ID);
         Assert.True(UserProperty.BeastKnownDic[1000011]);
 
-        Pointer.Drag(InLobby(1000010)[0].gameObject, Lobby.MutantMachine.gameObject);
+        Pointer.Drag(InLobby(1000010)[0].gameObject, Lobby.MutantMachine.MachineRect.gameObject);
         Engine.RunSeconds(1);
         Assert.False(Lobby.MutantMachine.Window.gameObject.activeInHierarchy);
         Assert.Equal(1000011, InLobby(1000010).Single().ID);
@@ -267,13 +268,19 @@ public class LobbyTests
         Assert.True(Lobby.LaneSlots[0].AlertMask.activeSelf);
     }
 
+    // On a list tab (the Home tab drags slots instead) a held slot shows its beast's stats.
     [Fact]
     public void HoldingASlotShowsItsBeastAndABeastOutOfStaminaEscapesAndComesBack()
     {
         if (OwnProcess.Started()) return;
         EnterLobby();
+        Pointer.Tap(Lobby.MainMenu.GetButtonIndex(2).gameObject);
         Pointer.Hold(Lobby.LaneSlots[0].gameObject, 0.5f);
-        Assert.True(Lobby.BeastInfo.gameObject.activeInHierarchy);
+        Engine.RunSeconds(2);
+        Assert.Equal(App.Instance.Lang.Unit(GameHost.GameDB.GetBeastPower(1000020)), Lobby.BeastInfo.Stats[0].Sum.text);
+        Pointer.Tap(Lobby.BeastInfo.Close.gameObject);
+        Assert.False(Lobby.BeastInfo.gameObject.activeInHierarchy);
+        Pointer.Tap(Lobby.MainMenu.GetButtonIndex(0).gameObject);
 
         Beast fighter = GameHost.BattleBeastGenerator.GenerateBeasts.Single();
         GameHost.SendDamageToBeast(fighter, 1000000f, fighter.transform.position, null);
@@ -285,6 +292,41 @@ public class LobbyTests
         Assert.NotEqual(ePawnState.Battle_Escape, back.CurrentState);
         Assert.True(UserProperty.BeastSlots[0].Stamina > 0f);
         Assert.Equal(1, UserProperty.CurrentStage.Value);
+    }
+
+    // A beast is placed in the grid cell its save names and records that same cell back.
+    [Fact]
+    public void ABeastComesBackToItsSavedGridCell()
+    {
+        if (OwnProcess.Started()) return;
+        GameStart.App(GameStart.PastTutorial());
+        Engine.RunSeconds(3);
+        UserProperty.BeastInLobby[0].SetGrid(3, 7);
+        Pointer.Tap(Engine.Find("Scene_Title/StartButton"));
+        TutorialPlayer.WaitFor(() => GameHost.LobbyRuler.IsInitialized);
+        Engine.RunFrames(2);
+        BeastSpirit beast = InLobby(1000010)[0];
+        Assert.Equal(3, Lobby.GetGridXFromPos(beast.transform.position.x));
+        Assert.Equal(7, Lobby.GetGridYFromPos(beast.transform.position.y));
+        Assert.Equal(7, beast.SelfData.GridY);
+    }
+
+    [Fact]
+    public void ABossBeatenInThisRunShowsInTheLibraryAndPaysWhenTheBookTabOpens()
+    {
+        if (OwnProcess.Started()) return;
+        EnterLobby();
+        foreach (KeyCode key in new[] { KeyCode.F7, KeyCode.F7, KeyCode.F8, KeyCode.F5 })
+        {
+            InputState.PressKey(key);
+            Engine.RunSeconds(5);
+        }
+        UIBossLibraryItem boss = GameHost.LobbyRuler.BossLibrary.ItemDic[4101301];
+        long candy = UserProperty.Candy.Value;
+        Pointer.Tap(Lobby.MainMenu.GetButtonIndex(4).gameObject);
+        Assert.False(boss.UnknownMask.activeSelf);
+        Pointer.Tap(boss.BossReward.GetButton.gameObject);
+        Assert.Equal(candy + GameHost.GameDB.BossReward[4101301], UserProperty.Candy.Value);
     }
 
     [Fact]

@@ -61,9 +61,12 @@ public class TutorialTests
         if (OwnProcess.Started()) return;
         GameStart.App();
         TutorialPlayer.ToWorld();
+        Pointer.Tap(Engine.Find("SubScene_Lobby/MainMenu/ShopTab"));
+        Assert.True(GameHost.Bind.Lobby.MainMenu.IsSelectedTabIndex(0));
         TutorialPlayer.PlayUntil(eTutorial.LearnCreate);
         Engine.RunSeconds(0.3f);
         Pointer.Tap(Engine.Find(TutorialPlayer.Faker));
+        Pointer.Tap(GameHost.Bind.Lobby.BeastCreator.gameObject);
         Engine.RunSeconds(1);
         Assert.Empty(GameHost.LobbyRuler.Babies);
 

@@ -40,7 +40,7 @@ namespace UnityEngine.StandIn
                     data.clickCount = 1;
                     Execute<IPointerClickHandler>(click, h => h.OnPointerClick(data));
                 }
-                Execute<IPointerExitHandler>(target, h => h.OnPointerExit(data));
+                ExecuteUp<IPointerExitHandler>(target, h => h.OnPointerExit(data));
             }
             MouseMessage(target, "OnMouseUp");
             MouseMessage(target, "OnMouseUpAsButton");
@@ -72,12 +72,12 @@ namespace UnityEngine.StandIn
                 {
                     if (fromUI)
                     {
-                        Execute<IPointerExitHandler>(from, h => h.OnPointerExit(data));
+                        ExecuteUp<IPointerExitHandler>(from, h => h.OnPointerExit(data));
                     }
                     data.pointerEnter = to;
                     if (ReachesUI(to))
                     {
-                        Execute<IPointerEnterHandler>(to, h => h.OnPointerEnter(data));
+                        ExecuteUp<IPointerEnterHandler>(to, h => h.OnPointerEnter(data));
                     }
                 }
                 if (data.dragging)
@@ -104,7 +104,7 @@ namespace UnityEngine.StandIn
             }
             if (ReachesUI(to))
             {
-                Execute<IPointerExitHandler>(to, h => h.OnPointerExit(data));
+                ExecuteUp<IPointerExitHandler>(to, h => h.OnPointerExit(data));
             }
             if (to == from)
             {
@@ -121,7 +121,7 @@ namespace UnityEngine.StandIn
             if (ReachesUI(target))
             {
                 data.pointerEnter = target;
-                Execute<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
+                ExecuteUp<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
                 var down = GetEventHandler<IPointerDownHandler>(target);
                 Execute<IPointerDownHandler>(down, h => h.OnPointerDown(data));
                 data.pointerPress = down ?? GetEventHandler<IPointerClickHandler>(target);
@@ -215,6 +215,15 @@ namespace UnityEngine.StandIn
                 }
             }
             return result;
+        }
+
+        // Enter and exit reach the object and each of its parents, as Unity's event system sends them.
+        private static void ExecuteUp<T>(GameObject target, Action<T> call) where T : class, IEventSystemHandler
+        {
+            for (var t = target != null ? target.transform : null; t != null; t = t.parent)
+            {
+                Execute(t.gameObject, call);
+            }
         }
 
         private static void Execute<T>(GameObject target, Action<T> call) where T : class, IEventSystemHandler
