@@ -102,7 +102,7 @@ public class TutorialElement : MonoBehaviour {
 
             if (this.Target != null && _targetAction != null) {
                 this.Target.onClick.AddListener(() => {
-                    if (_targetAction()) {
+                    if (_targetAction() && this.Origin != null) {
                         this.Origin.onClick.Invoke();
                     }
                 });
