@@ -123,7 +123,7 @@ public class BattleCameraDirector : MonoBehaviour
         // 가야 할 정도 (x만 다룰 것임)
         float targetMovingLength = Mathf.Abs(this.targetPosition.x - targetPosition_.x);
 
-        currentVector = (targetMovingLength > 0) ? 1 : -1;
+        currentVector = ((this.targetPosition.x - targetPosition_.x) > 0) ? 1 : -1;
 
         // 2.5배속까지만 진행하자
         float limitMoveSpeed = 2.5f * Time.timeScale;
