@@ -1,6 +1,7 @@
 using Allanex.Service;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class AppsFlyerAnalytics : MonoBehaviour
@@ -179,7 +180,7 @@ public class AppsFlyerAnalytics : MonoBehaviour
         float value = Convert.ToSingle(iAPProduct.Price);
         Dictionary<string, string> eventValues = new Dictionary<string, string>();
         eventValues.Add("product_type", str);
-        eventValues.Add("af_revenue", value.ToString());
+        eventValues.Add("af_revenue", value.ToString(CultureInfo.InvariantCulture));
         eventValues.Add("af_currency", currencyCode);
         AppsFlyer.trackRichEvent("completed_purchase", eventValues);
     }
