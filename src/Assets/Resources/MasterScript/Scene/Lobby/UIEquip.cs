@@ -371,6 +371,8 @@ public class UIEquip
         if (TouchState == eTouchState.Drag)
             return;
         EquipData item = GetItemInSlot(slotID);
+        if (item == null)
+            return;
         TouchState = eTouchState.HoldTouch;
 
         var slot = GetSlot(slotID);
