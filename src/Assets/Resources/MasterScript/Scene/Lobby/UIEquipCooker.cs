@@ -185,7 +185,13 @@ public static class UIEquipCooker
     {
         var db = GameHost.GameDB.EquipItemDic;
         UnityEngine.Random.InitState((int)DateTime.UtcNow.Ticks);
-        allowList.Sort((c1, c2) => { return UnityEngine.Random.Range(-1, 2); });
+        for (int n = allowList.Count - 1; n > 0; n--)
+        {
+            int k = UnityEngine.Random.Range(0, n + 1);
+            int tmp = allowList[n];
+            allowList[n] = allowList[k];
+            allowList[k] = tmp;
+        }
         float sum = GameHost.GameDB.GetChanceSumEquipItem(allowList);
         float rnd = UnityEngine.Random.value * sum;
         int chance = 0;
