@@ -68,6 +68,11 @@ namespace UnityEngine
             return m_InstanceId;
         }
 
+        public int GetInstanceID()
+        {
+            return m_InstanceId;
+        }
+
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";

@@ -32,12 +32,11 @@ public class MapBlockTown : MonoBehaviour {
 	/// 임의의 타운 정보 적용.. 없으면 다시 한번 뽑음
 	/// </summary>
 	public void SetRandomTile() {
-        UnityEngine.Random.InitState((int)System.DateTime.UtcNow.Ticks);
+        UnityEngine.Random.InitState((int)System.DateTime.UtcNow.Ticks ^ GetInstanceID());
         selfTypeID = UnityEngine.Random.Range(0, MapDB.TownNList.Count);
 
-        if (selfTypeID > 7 && UnityEngine.Random.value < 0.7f) {
-            SetRandomTile();
-            return;
+        while (selfTypeID > 7 && UnityEngine.Random.value < 0.7f) {
+            selfTypeID = UnityEngine.Random.Range(0, MapDB.TownNList.Count);
         }
 
         TownType = (Type)selfTypeID;
