@@ -47,6 +47,7 @@ public class PropertyIODouble
 			return false;
 
 		if (Value >= _value) {
+			double prevTotal = Value;
 			for (int i = 0; i < keyList.Count; ++i) {
 				var key = keyList [i];
 				if (Property [key].Value == 0)
@@ -63,7 +64,7 @@ public class PropertyIODouble
 					break;
 				}
 			}
-			onChangeMIC.Say(_value);
+			onChangeMIC.Say(Value - prevTotal);
 			return true;
 		}
 
