@@ -342,7 +342,7 @@ public class LobbyRuler {
         float maxStam = GameHost.GameDB.GetBeastMaxStamina(id);
 
         // 얘는 비스트 인벤토리에 추가 된다.
-        BeastSpirit spirit = AddNewBeastSpirit(id, pos, maxStam, ePawnState.Lobby_Spawn);        
+        BeastSpirit spirit = AddNewBeastSpirit(id, pos, 1f, ePawnState.Lobby_Spawn);        
 
         onBeastCountChangeMic.Say();
 
