@@ -76,12 +76,17 @@ public class BossSlasher : Boss
                                                             new Margin(AttackDetectRange * 0.5f, 0f));
         for (int i = 0; i < oneTimeAttackDamageCount; ++i)
         {
-            if (CurrentState == ePawnState.Battle_Destroying)
+            if (CurrentState == ePawnState.Battle_Destroying || CurrentState == ePawnState.Battle_Death)
             {
                 yield break;
             }
 
             yield return new WaitForSeconds(attackPeriod);
+
+            if (CurrentState == ePawnState.Battle_Destroying || CurrentState == ePawnState.Battle_Death)
+            {
+                yield break;
+            }
 
             Beast beast = GameHost.BattleBeastGenerator.Finder.FindClosestBeast(attackRangeInfo.StartX, attackRangeInfo.EndX);
             if (beast != null)
