@@ -16,6 +16,9 @@ public class ProjectilePerform_OneShotDamageToBeast : ProjectilePerform
 			GameHost.PlayFX (resInfo.EndPerformFXPrefab, trgPos);
 			attr.OnActFinish ();
 			attr.OnActFinish = () => {return;};
+		} else {
+			attr.OnActFinish ();
+			attr.OnActFinish = () => {return;};
 		}
 	}
 }

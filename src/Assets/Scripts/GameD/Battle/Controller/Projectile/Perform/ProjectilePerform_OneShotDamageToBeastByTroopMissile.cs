@@ -18,5 +18,10 @@ public class ProjectilePerform_OneShotDamageToBeastByTroopMissile : ProjectilePe
 			attr.OnActFinish ();
 			attr.OnActFinish = () => {return;};
 		}
+		else
+		{
+			attr.OnActFinish ();
+			attr.OnActFinish = () => {return;};
+		}
 	}
 }
