@@ -40,5 +40,10 @@ namespace UnityEngine
         {
             Scheduler.CancelInvokes(this);
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            Scheduler.CancelInvokes(this, methodName);
+        }
     }
 }

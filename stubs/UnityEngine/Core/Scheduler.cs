@@ -148,9 +148,9 @@ namespace UnityEngine.StandIn
             s_Invokes.Add(new InvokeCall { Owner = owner, Name = name, At = Time.time + time });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner)
+        internal static void CancelInvokes(MonoBehaviour owner, string name = null)
         {
-            s_Invokes.RemoveAll(i => i.Owner == (object)owner);
+            s_Invokes.RemoveAll(i => i.Owner == (object)owner && (name == null || i.Name == name));
         }
 
         internal static void RunInvokes()

@@ -81,6 +81,7 @@ public class ProjectilePlayer : MonoBehaviour
 
 	private void forceClear()
 	{
+		CancelInvoke ("clear");
 		resource.StopAllBehaviors();
 		stopFX ();
 		clear ();
