@@ -909,7 +909,7 @@ public class BeastSkillState_BoneRain : BeastSkillPattern
         {
             playSkillActiveSFX(eSFX_Priority.Normal);
 
-            Vector3 targetPos = owner.TargetWreck.transform.position;
+            Vector3 targetPos = owner.TargetWreck != null ? owner.TargetWreck.transform.position : contactPos;
 
             ProjectileAttr attr = getProjectileAttr(targetPos);
 
@@ -1160,7 +1160,7 @@ public class BeastSkillState_BeamRain : BeastSkillPattern
         {
             playSkillActiveSFX(eSFX_Priority.Normal);
 
-            Vector3 targetPos = owner.TargetWreck.transform.position;
+            Vector3 targetPos = owner.TargetWreck != null ? owner.TargetWreck.transform.position : contactPos;
 
             ProjectileAttr attr = getProjectileAttr(targetPos);
 
