@@ -83,7 +83,7 @@ public class BeastSkillAttr
             List<string> fileNames = GameHost.BeastSound.GetSkillSoundSet(SkillType)?.SkillHitFileName;
 
 
-            if (fileNames == null)
+            if (fileNames == null || fileNames.Count == 0)
             {
                 return string.Empty;
             }
