@@ -139,6 +139,8 @@ public class OptionTests
         Assert.True(DateTime.Now - DateTime.Parse((string)cloud["DateTime"]) < TimeSpan.FromMinutes(5));
         Assert.Equal(PlayerPrefs.GetString(UserProperty.SAVE_KEY), cloud["SaveData"]);
         Assert.True(GameStart.Shows("Upload complete"));
+        TapPopup("LButton");
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

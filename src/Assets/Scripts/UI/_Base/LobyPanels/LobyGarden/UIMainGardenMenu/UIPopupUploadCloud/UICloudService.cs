@@ -40,7 +40,7 @@ public class UICloudService : MonoBehaviour
                         App.Lang.Word(82000921),
                         App.Lang.Word(82000922),
                         App.Lang.Word(10), 
-                        () => { App.UI.DismissBlocker(); }, 
+                        () => { App.UI.DismissBlocker(); App.RequestResumeGame(); }, 
                         false, 160, 100);
 
                     App.RequestWaitBackkey += 1;
