@@ -289,6 +289,8 @@ public class SoundSystem : MonoBehaviour
         {
             get
             {
+                if (null == main.clip)
+                    return 0f;
                 var clipTotalTime = main.clip.length;
                 var elapsedTime = main.time;
                 var result = elapsedTime / clipTotalTime;
@@ -567,7 +569,7 @@ public class SoundSystem : MonoBehaviour
         public IDisposable Change(string bgmFileName, float duration = 0.0f, bool ignoreEqualBgm = true, bool isloop = true)
         {
             var clipPath = Assets.GetMusic(bgmFileName);
-            var change = this.Change(clipPath, duration);
+            var change = this.Change(clipPath, duration, ignoreEqualBgm);
             this.system.Loop = isloop;
             return change;
         }
