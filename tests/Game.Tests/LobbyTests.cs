@@ -226,6 +226,12 @@ public class LobbyTests
         long candy = UserProperty.Candy.Value;
         Pointer.Drag(InLobby(1000010)[0].gameObject, Lobby.MutantMachine.MachineRect.gameObject);
         Engine.RunSeconds(1);
+        InputState.PressKey(KeyCode.Escape);
+        Engine.RunSeconds(1);
+        Assert.False(Lobby.MutantMachine.Window.gameObject.activeInHierarchy);
+        Assert.False(InLobby(1000010)[0].SelfData.IsLock);
+        Pointer.Drag(InLobby(1000010)[0].gameObject, Lobby.MutantMachine.MachineRect.gameObject);
+        Engine.RunSeconds(1);
         Pointer.Tap(Lobby.MutantMachine.Window.ExecuteButton.gameObject);
         Engine.RunSeconds(10);
         Assert.Equal(candy - GameHost.GameDB.MutantChangeDic[1000010].Cost + GameHost.GameDB.BeastDic[1000011].FirstUnionReward, UserProperty.Candy.Value);

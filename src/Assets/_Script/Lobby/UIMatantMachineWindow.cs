@@ -51,6 +51,7 @@ public class UIMatantMachineWindow : MonoBehaviour
 
         App.Instance.BackKeyExecute.Push(()=>{
             closeWindow();
+            onCancel();
         });
         App.Instance.Sound.Fx.Play(eSFXType.UI, "Lobby_WindowOpen", 0.0f);
         App.Instance.UI.FadeInWindow(gameObject, 16.0f)
