@@ -102,6 +102,7 @@ public class BattleTests
         RunUntil(() => UserProperty.CurrentStage.Value != 950, 60);
 
         Assert.Equal(949, UserProperty.CurrentStage.Value);
+        Assert.Equal(949, UserProperty.MaxClearStage.Value);
         Engine.RunFrame();
         Assert.Equal(UserProperty.CurrentStage.Value.ToString(), GameHost.Bind.Battle.StgaeNumberText.text);
     }

@@ -302,7 +302,7 @@ public static class GameHost
         StageChangeData changeStageData = StageChangeInfo.GetChangeStageNumber(stageChangeType);
 
         // 클리어
-        if (maxStage < curStage)
+        if (stageChangeType == eStageChangeType.Clear && maxStage < curStage)
         {
             UserProperty.MaxClearStage.Value = curStage;
             onUpdateMaxClearStageMIC.Say();
