@@ -46,7 +46,8 @@ public class UIAutoUnion : UIAutoFunc
 
 		do
 		{
-			elap += ticTime;
+			if (UserProperty.ActiveAutoUnion)
+				elap += ticTime;
 			maxTime = GameHost.GameDB.LobbyStatusDic[eLobbyStatus.AutoUnion];
 			var process = elap / maxTime;
 			Process.value = process;
