@@ -28,6 +28,11 @@ public class UILockedSlotIndicator : MonoBehaviour
         StartCoroutine(Fade());
     }
 
+    private void OnDisable()
+    {
+        isFading = false;
+    }
+
     private IEnumerator Fade()
     {
         float fadeSpeed = 10f;
