@@ -184,6 +184,21 @@ public class EquipTests
     }
 
     [Fact]
+    public void TheBackKeyOnTheStartPopupCooksNothing()
+    {
+        if (OwnProcess.Started()) return;
+        ToEquipMenu(LevelTwenty());
+        Drag(Inven + 0, "EquipMicrowaveSlots[0]");
+        Drag(Inven + 1, "EquipMicrowaveSlots[1]");
+        Tap(Page + "EquipMicrowaveButton/Button");
+        InputState.PressKey(KeyCode.Escape);
+        Engine.RunSeconds(0.5f);
+        Assert.Null(Engine.Find(Popup + "RButton"));
+        Assert.False(UserProperty.IsStartCook);
+        Assert.NotNull(Equip.GetItemInSlot(801));
+    }
+
+    [Fact]
     public void DropsStartAtAccountLevelTwentyWithAnItemForTheLaneBeast()
     {
         if (OwnProcess.Started()) return;

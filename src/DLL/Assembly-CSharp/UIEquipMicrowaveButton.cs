@@ -252,7 +252,7 @@ public class UIEquipMicrowaveButton : MonoBehaviour
 		};
 		startCook.BackAction = delegate()
 		{
-			startCook.RBttnAction();
+			startCook.MBttnAction();
 		};
 		startCook.WidthSize = 150;
 		startCook.HeightSize = ((!flag) ? 95 : 140);
