@@ -66,7 +66,11 @@ public class BattleTroopGenerator
             if (isBehindTroopByLastWreck(spawnTemplates.Count, i, where))
             {
                 spawnedTroopID = getTroopIDsByFlyRole(where, curStageNum, spawnUnits.Count);
-                isIncreasePosY = true;
+                isIncreasePosY = spawnedTroopID.Count > 0;
+                if (!isIncreasePosY)
+                {
+                    spawnedTroopID = getTroopIDsByAnyRole(where, curStageNum, spawnUnits.Count);
+                }
             }
             else
             {
