@@ -350,6 +350,15 @@ public static class PhoneInfo
 
 		activity.Dispose();
 		player.Dispose();
+#else
+		var dpi = Screen.dpi;
+
+		screenInfoDic.Add(ScreenInfoT.DPI, dpi);
+		screenInfoDic.Add(ScreenInfoT.Density, dpi / 160f);
+		screenInfoDic.Add(ScreenInfoT.DensityDPI, dpi);
+		screenInfoDic.Add(ScreenInfoT.Height, Screen.height);
+		screenInfoDic.Add(ScreenInfoT.Width, Screen.width);
+		screenInfoDic.Add(ScreenInfoT.ScaledDensity, dpi / 160f);
 #endif
 
 		screenInfoDic.Add(ScreenInfoT.PhySize, screenInfoDic[ScreenInfoT.Height] / screenInfoDic[ScreenInfoT.DensityDPI]);
