@@ -1,5 +1,6 @@
 // Stand-in for VoxelBusters CloudServices (key-value cloud store): the values live in CloudStorage.json under
-// Application.persistentDataPath; initialise and synchronise always succeed.
+// Application.persistentDataPath; initialise and synchronise always succeed; nothing else writes the store, so it
+// never changes externally.
 using System.Collections.Generic;
 using System.IO;
 using MiniJSON;
@@ -21,9 +22,11 @@ namespace VoxelBusters.NativePlugins
     {
         public delegate void InitialiseCompletion(bool _success);
         public delegate void SynchroniseCompletion(bool _success);
+        public delegate void KeyValueStoreValueChanged(eCloudDataStoreValueChangeReason _reason, string[] _changedKeys);
 
         public static event InitialiseCompletion KeyValueStoreDidInitialiseEvent;
         public static event SynchroniseCompletion KeyValueStoreDidSynchroniseEvent;
+        public static event KeyValueStoreValueChanged KeyValueStoreDidChangeExternallyEvent;
 
         private static string FilePath
         {

@@ -42,6 +42,7 @@ public class CloudService
         this.onInitFinished = onInitFinished;
         CloudServices.KeyValueStoreDidInitialiseEvent += onInitializeComplete;
         CloudServices.KeyValueStoreDidSynchroniseEvent += onStoreDidSynchronise;
+        CloudServices.KeyValueStoreDidChangeExternallyEvent += onKeyValueStoreChanged;
 
         NPBinding.CloudServices.Initialise();
     }
