@@ -6,6 +6,7 @@ using UnityEngine;
 public class UILevelCreateItemOverClock : UILevelCreateItem
 {
     eLobbyStatus OverClock;
+    IDisposable overClockSubscription;
 
     #region Util
 
@@ -35,7 +36,8 @@ public class UILevelCreateItemOverClock : UILevelCreateItem
             UserProperty.OverClockExecuteCount.Value += 1;
             UserProperty.OverClockRemainTime = GameHost.GameDB.WorkTimeOverClock.TotalSeconds;
             GameHost.Bind.Lobby.BeastCreator.SetOverClockCreateTime();
-            Observable.FromMicroCoroutine(OverClockEvent).Subscribe();
+            if (overClockSubscription != null) overClockSubscription.Dispose();
+            overClockSubscription = Observable.FromMicroCoroutine(OverClockEvent).Subscribe();
         });
     }
 
