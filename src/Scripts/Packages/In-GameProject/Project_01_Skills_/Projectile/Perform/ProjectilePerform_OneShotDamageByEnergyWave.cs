@@ -76,7 +76,7 @@ public class ProjectilePerform_OneShotDamageByEnergyWave : ProjectilePerform
 			float fCriRatio = -1.0f;
 			float realDamage = 0.0f;
 		
-			if ( kBeast.hasCriticalChance ) 
+			if ( kBeast != null && kBeast.hasCriticalChance ) 
 			{
 				fCriRatio = kProjectileAttr.CriRatio;
 			}
