@@ -30,7 +30,7 @@ public class ProjectilePerform_OneShotDamageByThrowSkill : ProjectilePerform
 			Beast owner = attr.Owner.GetComponent<Beast>();
 		
 			float criRatio = -1.0f;
-			if ( owner.hasCriticalChance ) {
+			if ( owner != null && owner.hasCriticalChance ) {
 				criRatio = attr.CriRatio;
 			}
 			
