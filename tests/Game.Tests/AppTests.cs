@@ -105,6 +105,23 @@ public class AppTests
         OwnProcess.Run(typeof(AppTests), nameof(StartWithoutUpdateReward), folder);
     }
 
+    // In a language that the update notices lack, the notice comes in English and the start goes on after it.
+    [Fact]
+    public void AnOlderSaveInALanguageWithoutTheNoticeStillStarts()
+    {
+        if (OwnProcess.Started()) return;
+        string folder = Path.Combine(Path.GetTempPath(), "wbw-tests", Guid.NewGuid().ToString("N"));
+        OwnProcess.Run(typeof(AppTests), nameof(MakeOlderSave), folder);
+        File.WriteAllText(Path.Combine(folder, "Language.data"), eLang.DE.ToString());
+
+        GameStart.App(folder);
+        Engine.RunSeconds(3);
+        Assert.True(GameStart.Shows("Added missing <color=#FABCBCFF>Meat</color>"));
+        Pointer.Tap(Engine.Find("App/UI/PopupWindow/RButton"));
+        Engine.RunSeconds(6);
+        Assert.NotNull(Engine.Find("Scene_Title/StartButton"));
+    }
+
     public static void StartWithoutUpdateReward(string folder)
     {
         GameStart.App(folder);

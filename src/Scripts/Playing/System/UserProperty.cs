@@ -1478,8 +1478,7 @@ public static class UserProperty
 
 		if (!updateGuideString.ContainsKey(type))
 		{
-			onOkay();
-			return;
+			type = eLang.EN;
 		}
 
 		UIWindowInfo noticeWindow = new UIWindowInfo
