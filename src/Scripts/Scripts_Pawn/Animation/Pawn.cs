@@ -115,7 +115,9 @@ public class Pawn : MonoBehaviour
 			}
 			else
 			{
-				return FindComponent<T>( transList[i] );
+				T found = FindComponent<T>( transList[i] );
+				if ( found != null )
+					return found;
 			}
 		}
 
