@@ -481,8 +481,8 @@ public class UIService : MonoBehaviour
 
 			MBActive = false,
 			RBActive = true,
-			MBttnText = warning[targetLang][3],
-			MBttnAction = () => {
+			RBttnText = warning[targetLang][3],
+			RBttnAction = () => {
 				onRetry();
 			},
 
