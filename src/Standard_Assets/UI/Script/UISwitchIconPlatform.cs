@@ -30,7 +30,7 @@ public class UISwitchIconPlatform : MonoBehaviour
         }
         component.SetNativeSize();
         float num = 1f;
-        num = this.AdjustSizeAndroid;
+        num = (Application.platform == RuntimePlatform.IPhonePlayer) ? this.AdjustSizeiOS : this.AdjustSizeAndroid;
         RectTransform component2 = base.GetComponent<RectTransform>();
         component2.sizeDelta = new Vector2(num, num);
     }
