@@ -5,5 +5,4 @@ namespace Doozy.Engine.UI { public static class ImportedNamespace { } }
 namespace Coffee.UIExtensions { public static class ImportedNamespace { } }
 namespace UnityEngine.UI.Extensions { public static class ImportedNamespace { } }
 namespace GooglePlayGames { public static class ImportedNamespace { } }
-namespace GoogleDoubleMobileAds.Api { public static class ImportedNamespace { } }
 namespace SimpleAudioSystem { public static class ImportedNamespace { } }
