@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-// Issue 8's jobs 2-4: save and load (with the update rewards of older saves), localisation and number formatting,
+// Save and load (with the update rewards of older saves), localisation and number formatting,
 // pause / resume, back key and exit, offline reward.
 public class AppTests
 {
@@ -16,7 +16,7 @@ public class AppTests
         Engine.RunSeconds(15);
     }
 
-    // Job 2: the phone pauses the game before closing it; the gold made in that run is back in the next.
+    // The phone pauses the game before closing it; the gold made in that run is back in the next.
     [Fact]
     public void GoldMadeInOneRunIsBackInTheNext()
     {
@@ -131,7 +131,7 @@ public class AppTests
         Assert.Equal("1048", UserProperty.LoadedSaveVersion);
     }
 
-    // Job 3: texts come from the Localize table in the current language; UIStringController texts, values included, follow it.
+    // Texts come from the Localize table in the current language; UIStringController texts, values included, follow it.
     [Fact]
     public void TextsFollowTheLanguage()
     {
@@ -178,7 +178,7 @@ public class AppTests
         Assert.Equal("01:05", lang.TimeSecToHHMMSS(65.9));
     }
 
-    // Job 4: pausing in the world saves and stops the game; resuming goes on, with no offline reward for a short pause.
+    // Pausing in the world saves and stops the game; resuming goes on, with no offline reward for a short pause.
     [Fact]
     public void PauseSavesAndStopsTheGameAndResumeGoesOn()
     {
@@ -210,7 +210,7 @@ public class AppTests
         Engine.RunFrames(2);
     }
 
-    // Job 44: the back key on the home tab saves and asks; Quit ends the app.
+    // The back key on the home tab saves and asks; Quit ends the app.
     [Fact]
     public void TheBackKeyOnTheHomeTabSavesAndAsksAndQuitEndsTheApp()
     {
