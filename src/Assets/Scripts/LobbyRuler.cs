@@ -339,8 +339,6 @@ public class LobbyRuler {
             ShowMutantAlarm(id);
         }
 
-        float maxStam = GameHost.GameDB.GetBeastMaxStamina(id);
-
         // 얘는 비스트 인벤토리에 추가 된다.
         BeastSpirit spirit = AddNewBeastSpirit(id, pos, 1f, ePawnState.Lobby_Spawn);        
 

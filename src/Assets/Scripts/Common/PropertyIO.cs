@@ -73,6 +73,6 @@ public class PropertyIO
 
 	public float GetRatio(float _value)
 	{
-		return (float)Convert.ToSingle(this.Value / _value);
+		return Convert.ToSingle(this.Value / _value);
 	}
 }

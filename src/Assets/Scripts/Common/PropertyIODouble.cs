@@ -73,6 +73,6 @@ public class PropertyIODouble
 
 	public float GetRatio(double _value)
 	{
-		return (float)Convert.ToSingle(this.Value / _value);
+		return Convert.ToSingle(this.Value / _value);
 	}
 }
