@@ -7,6 +7,12 @@ public class BattleBuffInfos
     /// <summary> 버프 비스트가 격침되면 rewind </summary>
     public bool IsOnOffensePowerUpWhole { get; set; } = false;
 
+    /// <summary> 버프 비스트의 스킬 수치 </summary>
+    public float OffensePowerUpWholeConstant { get; set; } = 0f;
+
     /// <summary> 버프 비스트가 격침되면 rewind </summary>
     public bool IsOnAttackGoldUpWhole { get; set; } = false;
+
+    /// <summary> 버프 비스트의 스킬 수치 </summary>
+    public float AttackGoldUpWholeConstant { get; set; } = 0f;
 }

@@ -544,7 +544,7 @@ public class Beast : Pawn
         //Whole: 적, 아군 전체에 적용
         if (GameHost.BattleBuffInfos.IsOnOffensePowerUpWhole)
         {
-            addRatio = Skill.Attribute.Constant;
+            addRatio = GameHost.BattleBuffInfos.OffensePowerUpWholeConstant;
         }
 
         //실제 공격 데미지에 버프 퍼센트만큼 추가

@@ -344,6 +344,7 @@ public class BeastSkillState_AttackGoldUpWhole : BeastSkillPattern
         }
 
         buffInfos.IsOnAttackGoldUpWhole = true;
+        buffInfos.AttackGoldUpWholeConstant = skill.Attribute.Constant;
 
         setSkillFinishCallBacks();
         setOnShootSkill();

@@ -43,6 +43,7 @@ public class BeastSkillState_OffensePowerUpWhole : BeastSkillPattern
 	{
 		owner.OnShootSkill = delegate(Vector3 contactPos) {
 			buffInfos.IsOnOffensePowerUpWhole = true;
+			buffInfos.OffensePowerUpWholeConstant = skill.Attribute.Constant;
 			playSkillActiveSFX(eSFX_Priority.Normal);
 			playFXToWholeBeast();
 		};

@@ -2580,7 +2580,7 @@ public class GameData
         if (GameHost.BattleBuffInfos.IsOnAttackGoldUpWhole)
         {
             isBuffed = true;
-            thisStageBuff = beast.Skill.Attribute.Constant;
+            thisStageBuff = GameHost.BattleBuffInfos.AttackGoldUpWholeConstant;
         }
             
 

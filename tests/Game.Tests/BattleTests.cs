@@ -22,12 +22,12 @@ public class BattleTests
         Engine.Quit();
     }
 
-    // Slot 0 keeps the tutorial's beast; with beastCount > 1 the other slots get one beast of each grade.
-    static void SetStage(long stage, int beastLevel, int beastCount = 1)
+    // Slot 0 keeps the tutorial's beast; with beastCount > 1 the other slots get one beast of each grade, or the ids given.
+    static void SetStage(long stage, int beastLevel, int beastCount = 1, int[] ids = null)
     {
         UserProperty.CurrentStage.Value = stage;
         UserProperty.MaxClearStage.Value = stage - 1;
-        int[] ids = { 1000020, 1000010, 1000030, 1000040, 1000041 };
+        ids = ids ?? new[] { 1000020, 1000010, 1000030, 1000040, 1000041 };
         for (int i = 0; i < beastCount; i++)
         {
             bool isNew;
@@ -105,6 +105,26 @@ public class BattleTests
         Assert.Equal(949, UserProperty.MaxClearStage.Value);
         Engine.RunFrame();
         Assert.Equal(UserProperty.CurrentStage.Value.ToString(), GameHost.Bind.Battle.StgaeNumberText.text);
+    }
+
+    // A whole-team buff gives every beast the buff beast's own skill value, whatever skill the beast has itself.
+    [Fact]
+    public void AWholeTeamBuffGivesEveryBeastTheBuffBeastsValue()
+    {
+        if (OwnProcess.Started()) return;
+        GameStart.App(GameStart.PastTutorial());
+        Engine.RunSeconds(3);
+        SetStage(30, 100, 3, new[] { 1000020, 1000051, 1000310 });
+        Pointer.Tap(Engine.Find("Scene_Title/StartButton"));
+        RunUntil(() => GameHost.BattleBuffInfos.IsOnAttackGoldUpWhole, 300);
+        Beast other = GameHost.BattleBeastGenerator.GenerateBeasts.Single(b => b.Stat.ID == 1000020);
+        Wreck wreck = GameHost.BattleWreckGenerator.GenerateWrecks.First(w => w.Stat.RemainGold > 0);
+        long remain = wreck.Stat.RemainGold;
+        bool isBuffed;
+        Assert.Equal(Convert.ToInt64(remain * (other.Stat.GoldLootRate + 0.75f)), GameHost.GameDB.GetBeastHitLootGold(other, wreck, 1e9f, out isBuffed));
+
+        RunUntil(() => GameHost.BattleBuffInfos.IsOnOffensePowerUpWhole, 600);
+        Assert.Equal(other.Stat.Power * 5f, other.GetAttackPower());
     }
 
     // A battle beast takes its skill, with the skill's sound, when it enters a lane: every beast of the tables must have one.
