@@ -39,6 +39,7 @@ public class UIShopGamePartMeatEggItem : UIShopGamePartItem
 		buyCount = Mathf.Min(totalDB.Count - 1, buyCount);
 
 		Price = totalDB[buyCount].Cost;
+		Cost.text = string.Format("{0:#,##0}", Price);
 
 		var levelText = App.Instance.Lang.Word(99999995);
 		Level.text = levelText + (buyCount+1);

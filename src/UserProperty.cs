@@ -835,10 +835,10 @@ public static class UserProperty
 			isSuccess = true;
 			
 			long amount = dic[count].MeatAmount;
+			BuyGoodsCountMeatEgg++;
+
 			Meat.Value += amount;
 			Candy.Value -= cost;
-
-			BuyGoodsCountMeatEgg++;
 
 			App.Instance.Analytics.SendGameCreditUsedEvent(eAnalyticsEventType.Shop_Meat_3000, cost);
 		}

@@ -141,6 +141,7 @@ public class ShopTests
         Assert.Equal(candy - 100, UserProperty.Candy.Value);
         Assert.Equal(meat + 3000, UserProperty.Meat.Value);
         Assert.Equal(1, UserProperty.BuyGoodsCountMeatEgg);
+        Assert.Equal("120", shop.MeatEggItemDic["meat.egg"].Cost.text);
         Engine.RunSeconds(0.5f);
         Assert.True(GameStart.Shows("Purchased!"));
     }
