@@ -94,11 +94,11 @@ public class BattleBeastGenerator
         {
             laneHandler.UpdateUsedLaneInfo(searchedBeast.PlayStat.CurStageLaneIndex, false);
             UserProperty.BeastSlots.Remove(slotEjectInfo.SlotID);
-        }
 
-        reserveDestroyBeasts.Add(searchedBeast);
-        searchedBeast.SetCurrentState(ePawnState.Battle_Escape);
-        GenerateBeasts.Remove(searchedBeast);
+            reserveDestroyBeasts.Add(searchedBeast);
+            searchedBeast.SetCurrentState(ePawnState.Battle_Escape);
+            GenerateBeasts.Remove(searchedBeast);
+        }
 
         GameHost.StageChanger.CheckStageChange(eBattleStageState.BeastEscape, 0.5f);
     }
