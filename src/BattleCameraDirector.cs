@@ -43,7 +43,9 @@ public class BattleCameraDirector : MonoBehaviour
     {
         if(scorePeriod.State == eBehaviorState.ToZoom_Move ||
            scorePeriod.State == eBehaviorState.ToZoom_Attack ||
-           scorePeriod.State == eBehaviorState.ToZoomOut_Boss)
+           scorePeriod.State == eBehaviorState.ToZoomOut_Boss ||
+           scorePeriod.State == eBehaviorState.ToZoomOut_Skill_Lethal_Slash ||
+           scorePeriod.State == eBehaviorState.ToZoomOut_Skill_Conqueror_Whim)
         {
             return;
         }
