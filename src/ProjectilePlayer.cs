@@ -14,7 +14,7 @@ public class ProjectilePlayer : MonoBehaviour
 
 	public void Initialize(ProjectileRes res, ProjectileAttr attr, Transform parent = null)
 	{
-		resource = res;
+		resource = res.Clone();
 		attribute = attr;
 
 		attribute.Player = this;

@@ -65,6 +65,12 @@ public abstract class ProjectileRes
     /// <summary> 依獸ID置換子彈預置物件（很多獸共用子彈時，首筆行為模式會跑掉，故將初始化拆出來） </summary>
     public virtual void ChangeProjectilePrefabByBeastId(int beastID) { }
 
+    /// <summary> 複製一份（每顆子彈各自持有行為元件） </summary>
+    public ProjectileRes Clone()
+    {
+        return (ProjectileRes)this.MemberwiseClone();
+    }
+
     /// <summary> 停止所有行為 </summary>
     public void StopAllBehaviors()
     {
