@@ -369,7 +369,7 @@ public class UIService : MonoBehaviour
 		}
 		errorWindow.WidthSize = width;
 		errorWindow.HeightSize = height;
-		errorWindow.BackAction = () => { errorWindow.LBttnAction(); };
+		errorWindow.BackAction = () => { DismissBlocker(); onClose(); };
 
 		ShowPopupWindow(errorWindow);
 	}
